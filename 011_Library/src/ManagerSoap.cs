@@ -24,9 +24,14 @@ namespace Library {
         }
         
         public System.IAsyncResult BeginService(string Data, string Key, System.AsyncCallback callback, object asyncState) {
+            // A call begun here has no time limit, as on .NET Framework (its caller keeps the time); Mono would end it at Timeout.
+            int t = this.Timeout;
+            this.Timeout = System.Threading.Timeout.Infinite;
+            try {
             return this.BeginInvoke("Service", new object[] {
                         Data,
                         Key}, callback, asyncState);
+            } finally { this.Timeout = t; }
         }
         
         public string EndService(System.IAsyncResult asyncResult) {

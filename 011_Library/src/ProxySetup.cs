@@ -9,8 +9,8 @@ namespace Library
 
 	public enum ProxyMode
 	{
-		UseLocal,
-		UseService
+		Direct,
+		Service
 	}
 
 	public enum ProxyAction
