@@ -29,8 +29,8 @@ namespace Library
 		}
 
 		/// <summary>
-		/// Output is a UTF-8 mode header followed by Base64 of the LZW result, so Restore can tell
-		/// the mode from the leading text alone.
+		/// Output is a UTF-8 mode header followed by Base64 of the LZW result (mode 1) or of the data
+		/// itself (mode 0), so Restore can tell the mode from the leading text alone.
 		/// </summary>
 		public byte[] Compile(byte[] data)
 		{
@@ -44,7 +44,7 @@ namespace Library
 			// decide if the data got smaller after compile
 			int operate = 0;
 			// Mode 1 is chosen only when LZW actually shrank the data; an empty input or one that
-			// grows under LZW is tagged mode 0.
+			// grows under LZW is tagged mode 0 and stored as it is.
 			if (compsize < origsize)
 			{
 				operate = 1;
@@ -53,7 +53,7 @@ namespace Library
 			byte[] result =
 				(new UTF8Encoding()).GetBytes(
 				(string)modelist[operate] +
-				Convert.ToBase64String(complzw));
+				Convert.ToBase64String(operate == 1 ? complzw : data));
 
 			return result;
 		}
@@ -354,6 +354,7 @@ namespace Library
 
 						int length = origin.Length;
 						string fulname = RestorePath(rpath, file.Target);
+						Directory.CreateDirectory(Path.GetDirectoryName(fulname));
 						FileStream fbin = new FileStream(fulname, FileMode.Create, FileAccess.Write);
 						fbin.Write(origin, 0, length);
 						fbin.Close();

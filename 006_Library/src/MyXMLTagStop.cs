@@ -1,0 +1,7 @@
+namespace Library
+{
+    // A closing tag, as MyXML.Parse hands it on.
+    public class MyXMLTagStop
+    {
+    }
+}
