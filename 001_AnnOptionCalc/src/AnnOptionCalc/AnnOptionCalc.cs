@@ -141,6 +141,7 @@ namespace AnnOptionCalc
 				{
 					throw new Exception("Prep request \"" + Prep + "\" not supported.");
 				}
+				DataIn["AnnOption", 0] = DataIn["AnnOption"];
 				return;
 			}
 
