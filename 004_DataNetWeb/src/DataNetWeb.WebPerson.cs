@@ -359,13 +359,13 @@ namespace DataNetWeb {
 					// Stats root is added.
 					XmlElement e_user_stat_root = e_user_stat_doc["Stats"];
 					if (e_user_stat_root == null) {
-						e_user_stat_root = e_stats_doc.CreateElement("Stats");
+						e_user_stat_root = e_user_stat_doc.CreateElement("Stats");
 						e_user_stat_doc.AppendChild(e_user_stat_root);
 					}
 
 					XmlElement e_user_stat_last_add = e_user_stat_root["LastAdd"];
 					if (e_user_stat_last_add == null) {
-						e_user_stat_last_add = e_stats_doc.CreateElement("LastAdd");
+						e_user_stat_last_add = e_user_stat_doc.CreateElement("LastAdd");
 						e_user_stat_root.AppendChild(e_user_stat_last_add);
 					}
 
@@ -376,7 +376,7 @@ namespace DataNetWeb {
 
 					XmlElement e_user_stat_count = e_user_stat_root["Count"];
 					if (e_user_stat_count == null) {
-						e_user_stat_count = e_stats_doc.CreateElement("Count");
+						e_user_stat_count = e_user_stat_doc.CreateElement("Count");
 						e_user_stat_root.AppendChild(e_user_stat_count);
 					}
 
