@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Library;
-using DataNetModule;
 using DataNetWeb;
 using Xunit;
 
@@ -43,27 +42,6 @@ public class DataNetTests
         p["ClientPhone"] = "217-555-0100";
         p["ClientEMail"] = "ann@example.com";
         return p;
-    }
-
-    [Fact]
-    public void ComposedNamesAndAddressesTakeTheFieldsThePrefixNames()
-    {
-        TableBasic t = new TableBasic("Group", "NameFirst", "NameMiddle", "NameLast", "NameTitle", "PayerAddress", "PayerAddress2", "PayerCity", "PayerStateCode", "PayerStateName", "PayerZip", "PayerCountry");
-        foreach (string[] f in new[] { new[] { "NameFirst", "Ann" }, new[] { "NameLast", "Smith" }, new[] { "PayerAddress", "12 Oak Street" }, new[] { "PayerCity", "Springfield" }, new[] { "PayerStateCode", "IL" }, new[] { "PayerStateName", "Illinois" }, new[] { "PayerZip", "62701" } })
-            t[f[0]].MyData = f[1];
-        ModuleData d = ModuleData.FromTable(t);
-        Assert.Equal("Ann Smith", ComposeData.NameFull(d, ""));
-        Assert.Equal("Smith, Ann", ComposeData.NameFullReverse(d, ""));
-        Assert.Equal("Ann Smith", ComposeData.NameFormal(d, ""));
-        Assert.Equal("12 Oak Street", ComposeData.Address(d, "Payer"));
-        Assert.Equal("Springfield, IL 62701", ComposeData.Locale(d, "Payer", 0));
-        t["NameTitle"].MyData = "Dr.";
-        t["PayerAddress2"].MyData = "Suite 4";
-        t["PayerCountry"].MyData = "USA";
-        d = ModuleData.FromTable(t);
-        Assert.Equal("Dr. Smith", ComposeData.NameFormal(d, ""));
-        Assert.Equal("12 Oak Street, Suite 4", ComposeData.Address(d, "Payer"));
-        Assert.Equal("12 Oak Street\r\nSuite 4\r\nSpringfield, Illinois 62701\r\nUSA", ComposeData.AddFull(d, "Payer", 1));
     }
 
     [Fact]

@@ -1,21 +1,65 @@
 using System;
+using System.Collections;
 using System.IO;
 using Library;
 using DataNetCommon;
+using DataNetUtil;
 using DataNetWeb;
 
-// Does a web site's part for DataNetWeb against the running database (DataNetWeb.Init names
-// it). Run it from the install folder: mono DataNetExample.exe web
+// Does a caller's part for DataNetUtil and a web site's part for DataNetWeb, against the running
+// database that DataNetWeb.Init names. Run it from the install folder:
+// mono DataNetExample.exe group <folder> | web
 class DataNetExample
 {
     static int Main(string[] args)
     {
         switch (args.Length > 0 ? args[0].ToLower() : string.Empty)
         {
+            case "group": return GroupExample(args[1]);
             case "web": return WebExample();
         }
-        Console.WriteLine("Examples: web");
+        Console.WriteLine("Examples: group <folder> | web");
         return 1;
+    }
+
+    // A group record with a payer, then without one, into a packet, a template drawn to a PNG
+    // in the folder, and a token list; without a payer the $Payer tokens stay as they are.
+    static int GroupExample(string folder)
+    {
+        Directory.CreateDirectory(folder);
+        string rtf = Path.Combine(folder, "Group.RTF");
+        File.WriteAllText(rtf, @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0\fs24 Group $GroupNumber: $GroupName\par Payer: $PayerName, $PayerOrganization\par $PayerAddress, $PayerLocale\par}");
+        TableBasic t = new TableBasic("Group", "GroupIdentity", "GroupNumber", "Name", "HasPayer", "NameFirst", "NameLast", "PayerOrganization", "PayerAddress", "PayerAddress2", "PayerCity", "PayerStateCode", "PayerStateName", "PayerCountry", "PayerZip", "PayerPhone", "PayerEMail", "DiscountList");
+        t["GroupIdentity"].MyData = 1001L;
+        t["GroupNumber"].MyData = "G-1001";
+        t["Name"].MyData = "Teachers Union";
+        t["NameFirst"].MyData = "Paul";
+        t["NameLast"].MyData = "Payne";
+        t["PayerOrganization"].MyData = "County Schools";
+        t["PayerAddress"].MyData = "1 Main Street";
+        t["PayerCity"].MyData = "Springfield";
+        t["PayerStateCode"].MyData = "IL";
+        t["PayerZip"].MyData = "62701";
+        foreach (bool payer in new bool[] { true, false })
+        {
+            t["HasPayer"].MyData = payer;
+            Packet p = new Packet();
+            TableGroup.Pull(p, t, 0);
+            Template layout = new Template();
+            layout.FileRead(rtf);
+            TableGroup.ToTemplate(layout, p);
+            layout.DoSub();
+            Canvas c = new Canvas();
+            layout.ToCanvas(c);
+            string png = Path.Combine(folder, payer ? "WithPayer.png" : "WithoutPayer.png");
+            c.Draw(1).Save(png);
+            SortedList tokens = new SortedList();
+            TableGroup.ToHash(tokens, p);
+            Console.WriteLine((payer ? "With" : "Without") + " a payer: " + png);
+            foreach (DictionaryEntry e in tokens)
+                Console.WriteLine("  " + e.Key + " = " + e.Value);
+        }
+        return 0;
     }
 
     // Signs up an account, sends a client for it twice, reads the client back through its
