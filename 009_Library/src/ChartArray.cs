@@ -954,7 +954,10 @@ namespace Library
 							path.Gamma = plot.Gamma;
 							path.Shadow = plot.Shadow;
 							path.Path.StartFigure();
-							path.Path.AddPie(rect2.X, rect2.Y, rect2.Width, rect2.Height, from, span);
+							// The slice is its arc and a line to the centre: Mono's AddPie rounds the
+							// centre to whole units, which relative coordinates cannot bear.
+							path.Path.AddArc(rect2.X, rect2.Y, rect2.Width, rect2.Height, from, span);
+							path.Path.AddLine(path.Path.GetLastPoint(), new PointF(rect2.X + rect2.Width / 2, rect2.Y + rect2.Height / 2));
 							path.Path.CloseFigure();
 							chart.Add(path);
 

@@ -1,5 +1,9 @@
 using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Xml;
 using Library;
 
 // Does a host's part for the pieces of Library that no program here calls. Run it from the
@@ -10,12 +14,13 @@ class LibraryExample
     {
         if (args.Length == 0)
         {
-            Console.WriteLine("Examples: initcache <folder>");
+            Console.WriteLine("Examples: initcache <folder>, chart <folder>");
             return 1;
         }
         switch (args[0].ToLower())
         {
             case "initcache": return InitCacheExample(args[1]);
+            case "chart": return ChartExample(args[1]);
         }
         Console.WriteLine("Unknown example: " + args[0]);
         return 1;
@@ -48,5 +53,121 @@ class LibraryExample
         cache.Flush();
         Console.WriteLine("Saved both in " + Path.GetFullPath(folder));
         return 0;
+    }
+
+    // Draws a chart of each kind that PlotGraph makes, and a ChartImage, to PNG files of 600x400
+    // pixels; the pie chart is also written to markup, read back and drawn again.
+    static int ChartExample(string folder)
+    {
+        Directory.CreateDirectory(folder);
+        string[] years = { "2022", "2023", "2024", "2025", "2026" };
+        float[] values = { 0.3f, 0.55f, 0.8f, 0.45f, 0.65f };
+        Bitmap bar = null;
+        foreach (string kind in new string[] { "bar", "line", "area", "pie", "image" })
+        {
+            ChartList chart = new ChartList();
+            chart.Ratio = 1.5f;
+            PlotGraph.Backdrop(chart, Color.FromArgb(240, 240, 232));
+            PlotList axis = new PlotList();
+            axis.TheColor = Color.DimGray;
+            if (kind != "pie" && kind != "image")
+            {
+                foreach (string year in years) axis.Add(new PlotData(year));
+                PlotGraph.XAxis(chart, axis);
+                axis.Clear();
+                for (int i = 0; i <= 4; i++) axis.Add(new PlotData(i / 4f, "$" + (i * 25)));
+                PlotGraph.YAxis(chart, axis);
+            }
+            PlotList plot = new PlotList();
+            plot.TheColor = Color.FromArgb(96, 96, 255);
+            plot.Shadow = true;
+            switch (kind)
+            {
+                case "bar":
+                    for (int i = 0; i < 5; i++) plot.Add(new PlotData(values[i], "$" + (int)(values[i] * 100)));
+                    PlotGraph.Bar(chart, plot);
+                    break;
+                case "line":
+                    for (int i = 0; i < 5; i++) plot.Add(new PlotData(values[i], "$" + (int)(values[i] * 100)));
+                    PlotGraph.Line(chart, plot, 0.01f, PlotNode.Circle);
+                    // A null entry breaks the second line into two runs.
+                    PlotList second = new PlotList();
+                    second.TheColor = Color.FromArgb(255, 96, 96);
+                    for (int i = 0; i < 5; i++) second.List.Add(i == 2 ? null : new PlotData(values[i] / 2));
+                    PlotGraph.Line(chart, second, 0.008f, DashStyle.Dash);
+                    PlotGraph.Legend(chart, second, "Half", Color.Black, new PointF(0.88f, 0.3f));
+                    PlotGraph.Legend(chart, plot, "Whole", Color.Black, new PointF(0.88f, 0.4f));
+                    break;
+                case "area":
+                    PlotList lower = new PlotList();
+                    lower.TheColor = Color.FromArgb(96, 255, 96);
+                    for (int i = 0; i < 5; i++)
+                    {
+                        lower.Add(new PlotData(0, values[i] / 2));
+                        plot.Add(new PlotData(values[i] / 2, values[i], "$" + (int)(values[i] * 100)));
+                    }
+                    PlotGraph.Area(chart, lower);
+                    PlotGraph.Area(chart, plot);
+                    break;
+                case "pie":
+                    float from = 0;
+                    Color[] colors = { Color.FromArgb(255, 96, 96), Color.FromArgb(96, 255, 96), Color.FromArgb(96, 96, 255), Color.FromArgb(255, 255, 96) };
+                    for (int i = 0; i < 4; i++)
+                    {
+                        // Each slice is its own plot, so it gets its own colour.
+                        PlotList slice = new PlotList();
+                        slice.TheColor = colors[i];
+                        PlotData data = new PlotData(from, from + values[i] / 2.1f, years[i]);
+                        if (i == 2) data.Option |= PlotData.OptBreakout;
+                        slice.Add(data);
+                        PlotGraph.Pie(chart, slice);
+                        PlotGraph.Legend(chart, slice, years[i], Color.Black, new PointF(0.86f, 0.3f + i * 0.08f));
+                        from += values[i] / 2.1f;
+                    }
+                    break;
+                case "image":
+                    ChartImage image = new ChartImage();
+                    image.TheImage = bar;
+                    image.ThePoint = new PointF(0.5f, 0.55f);
+                    image.XAlign = ChartXAlign.Center;
+                    image.YAlign = ChartYAlign.Center;
+                    image.Height = 0.6f;
+                    image.Shadow = true;
+                    chart.Add(image);
+                    break;
+            }
+            ChartText title = new ChartText();
+            title.Text = "A chart of kind " + kind;
+            title.ThePoint = new PointF(0.5f, 0.1f);
+            title.XAlign = ChartXAlign.Center;
+            title.FSize = 0.07f;
+            chart.Add(title);
+            Bitmap picture = Draw(chart, Path.Combine(folder, kind + ".png"));
+            if (kind == "bar") bar = picture; else picture.Dispose();
+            if (kind == "pie")
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.AppendChild(doc.CreateElement("Example"));
+                chart.MarkupOut(doc.DocumentElement);
+                doc.Save(Path.Combine(folder, "pie.xml"));
+                ChartList back = new ChartList();
+                back.MarkupIn((XmlElement)doc.DocumentElement.FirstChild);
+                Draw(back, Path.Combine(folder, "pie-markup.png")).Dispose();
+            }
+            chart.Clear();
+        }
+        Console.WriteLine("Wrote bar, line, area, pie, pie-markup and image .png in " + Path.GetFullPath(folder));
+        return 0;
+    }
+
+    static Bitmap Draw(ChartList chart, string file)
+    {
+        Bitmap picture = new Bitmap(600, 400);
+        using (Graphics g = Graphics.FromImage(picture))
+        {
+            chart.Render(Color.Black, g, new RectangleF(0, 0, 600, 400));
+        }
+        picture.Save(file, ImageFormat.Png);
+        return picture;
     }
 }
