@@ -9,10 +9,10 @@ public class GraphTests
 {
     static readonly Color Red = Color.FromArgb(255, 0, 0), Blue = Color.FromArgb(0, 0, 255);
 
-    // Two areas over ages 46 to 55: red, added first, under blue, which reaches 1,000.
+    // Two areas over ages 46 to 55: red, added first, in front of blue, which reaches 1,000.
     static Graph Sample()
     {
-        Graph g = new Graph { Name = "AccountValue", Description = "Two areas" };
+        Graph g = new Graph { Name = "AccountValue", Description = "Two\r\n\r\nareas" };
         g.BackdropFade(Color.White, Color.White);
         g.TitleText(new string[] { "Title" }, 0.05f);
         g.DataAdd("Low", 46, 55, Red, 2);
@@ -56,7 +56,7 @@ public class GraphTests
         back.FileIn(file);
         File.Delete(file);
         Assert.Equal("AccountValue", back.Name);
-        Assert.Equal("Two areas", back.Description);
+        Assert.Equal("Two\r\n\r\nareas", back.Description);
         Assert.Equal("0.4,0.2 0.1,0.3", back.Layout);
         Bitmap b1 = Draw(g), b2 = Draw(back);
         for (int x = 0; x < 300; x += 3)

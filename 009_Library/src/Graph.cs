@@ -300,7 +300,14 @@ namespace Library
 				e_series.SetAttribute("Color", MyConvert.ToString(s.TheColor.ToArgb()));
 				e_series.SetAttribute("Style", MyConvert.ToString(s.Style));
 			}
-			doc.Save(file_name);
+			// Line ends are written as entities so a description's \r\n reads back unchanged.
+			XmlWriterSettings settings = new XmlWriterSettings();
+			settings.Indent = true;
+			settings.NewLineHandling = NewLineHandling.Entitize;
+			using (XmlWriter writer = XmlWriter.Create(file_name, settings))
+			{
+				doc.Save(writer);
+			}
 		}
 
 		/// <summary>
@@ -412,14 +419,15 @@ namespace Library
 				}
 			}
 
-			int count = column_to - column_from + 1;
-			PlotList label = new PlotList();
-			label.TheColor = ColorOfLabel;
-			label.FSize = LabelSize;
-			PlotList line = new PlotList();
-			line.TheColor = ColorOfBase;
-			if (row_max > 0)
+			// Axes and areas are drawn once AutoColumn and AutoRow have found columns and a
+			// value above zero.
+			if (column_to >= column_from && row_max > 0)
 			{
+				PlotList label = new PlotList();
+				label.TheColor = ColorOfLabel;
+				label.FSize = LabelSize;
+				PlotList line = new PlotList();
+				line.TheColor = ColorOfBase;
 				// Grid lines come first, under the areas; a blank label gives a grid line with no
 				// text, and the labels are drawn after the areas.
 				for (double v = 0; v <= row_max + row_step / 2; v += row_step)
@@ -428,12 +436,9 @@ namespace Library
 					label.Add(new PlotData((float)(v / row_max), TextForm.SetReal((decimal)v, 0)));
 				}
 				PlotGraph.YAxis(chart, line, PlotSide.Left, true, true);
-			}
-			line.Clear();
-			PlotGraph.XAxis(chart, line);
+				line.Clear();
+				PlotGraph.XAxis(chart, line);
 
-			if (count > 0 && row_max > 0)
-			{
 				ArrayList order = new ArrayList(series_list);
 				order.Reverse();
 				for (int style = MaxStyle(); style >= MinStyle(); style--)
@@ -452,18 +457,15 @@ namespace Library
 						}
 					}
 				}
-			}
 
-			if (row_max > 0)
-			{
 				PlotGraph.YAxis(chart, label, PlotSide.Left, false, false);
+				label.Clear();
+				for (int c = column_from; c <= column_to; c++)
+				{
+					label.Add(new PlotData(c % column_step == 0 ? TextForm.SetInteger(c) : string.Empty));
+				}
+				PlotGraph.XAxis(chart, label, false);
 			}
-			label.Clear();
-			for (int c = column_from; c <= column_to; c++)
-			{
-				label.Add(new PlotData(c % column_step == 0 ? TextForm.SetInteger(c) : string.Empty));
-			}
-			PlotGraph.XAxis(chart, label, false);
 
 			for (int i = 0; i < title_lines.Length; i++)
 			{
