@@ -11,11 +11,11 @@ namespace Library
 	/// Base of every chart item. Coordinates are relative, 0 to 1 across and down the rectangle
 	/// the item is rendered into.
 	/// </summary>
-	public class ChartItem
+	public abstract class ChartItem
 	{
-		#region Public Constructor
+		#region Protected Constructor
 
-		public
+		protected
 		ChartItem()
 		{
 			TheColor = Color.Empty;
@@ -40,15 +40,11 @@ namespace Library
 
 		#region Public Methods
 
-		public virtual XmlElement
-		MakeElement(XmlElement e_root)
-		{
-			XmlElement element = e_root.OwnerDocument.CreateElement("Item");
-
-			e_root.AppendChild(element);
-
-			return (element);
-		}
+		/// <summary>
+		/// Appends the item's own element, named as ChartList reads it back, to e_root.
+		/// </summary>
+		public abstract XmlElement
+		MakeElement(XmlElement e_root);
 
 		public virtual void
 		MarkupOut(XmlElement e)

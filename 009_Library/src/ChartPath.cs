@@ -79,8 +79,6 @@ namespace Library
 		{
 			base.MarkupIn(e);
 			Path.Dispose();
-			Path = new GraphicsPath();
-			// A path without points, as written for an empty one, stays empty.
 			string p_text = e.GetAttribute("Points");
 			if (p_text.Length > 0)
 			{
@@ -93,8 +91,12 @@ namespace Library
 					points[i] = MyDrawing.ToPointF(p_list[i]);
 					types[i] = (byte)MyConvert.ToInt32(t_list[i]);
 				}
-				Path.Dispose();
 				Path = new GraphicsPath(points, types);
+			}
+			else
+			{
+				// A path written without points reads back empty.
+				Path = new GraphicsPath();
 			}
 		}
 
