@@ -340,6 +340,7 @@ public partial class FormMPDA : Library.ProdForm {
     // The previous value is captured before Clear so it can be restored after the refill.
     drop.Items.Clear();
     Library.StringTable t= GetStringTable();
+    prefix= prefix + ".";
     if(Profile.Exists(prefix + "Root")){
       // Mode codes are 0 annually, 1 semiannually, 2 quarterly and 3 monthly, each present only
       // when the profile flag is 1.
@@ -360,7 +361,8 @@ public partial class FormMPDA : Library.ProdForm {
     if(drop.Items.Count == 0){
       drop.Items.Add(new Library.ProfileItem(t["ModeAnnually"], 0));
     }
-    // Search for profile value.
+    // Search for profile value; DropFind selects only in an enabled drop.
+    drop.Enabled= true;
     DropFind(drop, d);
     // Enable.
     if(drop.Items.Count == 1){

@@ -1109,7 +1109,7 @@ namespace FormMPDA
       this.GridProduct.BackColor = System.Drawing.SystemColors.Control;
       this.GridProduct.CanScrollH = false;
       this.GridProduct.CanScrollV = true;
-      this.GridProduct.CellAlignX = Library.LedgerAlignX.Left;
+      this.GridProduct.CellAlignX = (int)Library.LedgerAlignX.Left;
       this.GridProduct.CellAlignY = Library.LedgerAlignY.Top;
       this.GridProduct.Effects = false;
       this.GridProduct.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -2014,7 +2014,7 @@ namespace FormMPDA
       this.GridSummary.BackColor = System.Drawing.SystemColors.Control;
       this.GridSummary.CanScrollH = false;
       this.GridSummary.CanScrollV = true;
-      this.GridSummary.CellAlignX = Library.LedgerAlignX.Left;
+      this.GridSummary.CellAlignX = (int)Library.LedgerAlignX.Left;
       this.GridSummary.CellAlignY = Library.LedgerAlignY.Top;
       this.GridSummary.Effects = false;
       this.GridSummary.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

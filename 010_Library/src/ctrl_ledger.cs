@@ -10,6 +10,13 @@ namespace Library
     /// </summary>
     [Flags] public enum LedgerGridLines { None = 0, Y = 1, X = 2, Both = X | Y }
     [Flags] public enum LedgerAutoSelect { None = 0, Y = 1, X = 2, Both = X | Y }
+    /// <summary>
+    /// A cell's horizontal alignment; CtrlLedger.CellAlignX holds it as its int value, the one
+    /// callers also give as a number (0 left, 1 center, 2 right).
+    /// </summary>
+    public enum LedgerAlignX { Left, Center, Right }
+    public enum LedgerAlignY { Top, Center, Bottom }
+    public enum Align { Left, Center, Right }
     public delegate void EventLedgerScrolled();
     public delegate void EventLedgerCellOver(int x, int y);
     /// <summary>

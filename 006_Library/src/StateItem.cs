@@ -1,0 +1,22 @@
+namespace Library
+{
+    /// <summary>
+    /// One state of a state drop-down: its postal code and its name, which the list shows.
+    /// </summary>
+    public class StateItem
+    {
+        public string StateCode;
+        public string StateName;
+
+        public StateItem(string code, string name)
+        {
+            StateCode = code;
+            StateName = name;
+        }
+
+        public override string ToString()
+        {
+            return StateName;
+        }
+    }
+}
