@@ -90,6 +90,7 @@ namespace Library
         {
             Picker.Format = DateTimePickerFormat.Custom;
             Picker.CustomFormat = mute ? " " : pattern.Length > 0 ? pattern : style == CtrlDateStyle.Long ? "MM/dd/yyyy" : "MM/dd/yy";
+            Picker.Invalidate();
         }
     }
 }

@@ -18,24 +18,15 @@ namespace Library
             {
                 f.Text = caption;
                 f.FormBorderStyle = FormBorderStyle.FixedDialog;
-                f.StartPosition = FormStartPosition.CenterParent;
+                f.StartPosition = FormStartPosition.CenterScreen;
                 f.MinimizeBox = f.MaximizeBox = f.ShowInTaskbar = false;
-                f.AutoSize = true;
-                f.AutoSizeMode = AutoSizeMode.GrowAndShrink;
                 f.Font = new Font(SystemFonts.MessageBoxFont.FontFamily, SystemFonts.MessageBoxFont.Size * (factor <= 0 ? 1f : factor));
-                FlowLayoutPanel all = new FlowLayoutPanel();
-                all.FlowDirection = FlowDirection.TopDown;
-                all.AutoSize = true;
-                all.Padding = new Padding(12);
+                int pad = f.Font.Height;
+                Size t = TextRenderer.MeasureText(text, f.Font, new Size(f.Font.Height * 30, 0), TextFormatFlags.WordBreak);
                 Label l = new Label();
                 l.Text = text;
-                l.AutoSize = true;
-                l.MaximumSize = new Size((int)(400 * Math.Max(1f, factor)), 0);
-                l.Margin = new Padding(0, 0, 0, 12);
-                all.Controls.Add(l);
-                FlowLayoutPanel row = new FlowLayoutPanel();
-                row.AutoSize = true;
-                row.Anchor = AnchorStyles.Right;
+                l.Bounds = new Rectangle(pad, pad, t.Width + 4, t.Height + 4);
+                f.Controls.Add(l);
                 DialogResult[] results;
                 switch (buttons)
                 {
@@ -46,18 +37,21 @@ namespace Library
                     case MessageBoxButtons.AbortRetryIgnore: results = new DialogResult[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore }; break;
                     default: results = new DialogResult[] { DialogResult.OK }; break;
                 }
+                Size bs = new Size(f.Font.Height * 5, f.Font.Height * 2);
+                int width = Math.Max(l.Right + pad, results.Length * (bs.Width + pad / 2) + pad * 2);
+                int x = width - pad - results.Length * (bs.Width + pad / 2) + pad / 2;
                 foreach (DialogResult r in results)
                 {
                     Button b = new Button();
                     b.Text = r.ToString();
                     b.DialogResult = r;
-                    b.AutoSize = true;
-                    row.Controls.Add(b);
+                    b.Bounds = new Rectangle(x, l.Bottom + pad, bs.Width, bs.Height);
+                    x += bs.Width + pad / 2;
+                    f.Controls.Add(b);
                     if (f.AcceptButton == null) f.AcceptButton = b;
                     if (r == DialogResult.Cancel || r == DialogResult.No || results.Length == 1) f.CancelButton = b;
                 }
-                all.Controls.Add(row);
-                f.Controls.Add(all);
+                f.ClientSize = new Size(width, l.Bottom + pad * 2 + bs.Height);
                 // The icon kind shows in the title bar.
                 f.Icon = icon == MessageBoxIcon.Error ? SystemIcons.Error : icon == MessageBoxIcon.Warning ? SystemIcons.Warning
                     : icon == MessageBoxIcon.Question ? SystemIcons.Question : SystemIcons.Information;

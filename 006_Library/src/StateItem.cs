@@ -1,7 +1,7 @@
 namespace Library
 {
     /// <summary>
-    /// One state of a state drop-down: its postal code and its name, which the list shows.
+    /// One state of a state drop-down: its postal code, which the narrow list shows, and its name.
     /// </summary>
     public class StateItem
     {
@@ -16,7 +16,7 @@ namespace Library
 
         public override string ToString()
         {
-            return StateName;
+            return StateCode;
         }
     }
 }

@@ -149,12 +149,12 @@ namespace Library
             return ((long)x << 32) | (uint)y;
         }
 
-        int Width(int x)
+        int ColWidth(int x)
         {
             return Widths.ContainsKey(x) ? (int)Widths[x] : 80;
         }
 
-        int Height(int y)
+        int RowHeight(int y)
         {
             return Heights.ContainsKey(y) ? (int)Heights[y] : YAuto(y);
         }
@@ -169,8 +169,8 @@ namespace Library
         void Measure()
         {
             int w = 0, h = 0;
-            for (int x = 1; x <= MaxX; x++) w += Width(x);
-            for (int y = 1; y <= MaxY; y++) h += Height(y);
+            for (int x = 1; x <= MaxX; x++) w += ColWidth(x);
+            for (int y = 1; y <= MaxY; y++) h += RowHeight(y);
             AutoScrollMinSize = new Size(scroll_h ? w : 0, scroll_v ? h : 0);
         }
 
@@ -179,10 +179,10 @@ namespace Library
         {
             Point at = Point.Empty;
             int left = AutoScrollPosition.X, top = AutoScrollPosition.Y;
-            for (int x = 1; x <= MaxX && at.X == 0; left += Width(x), x++)
-                if (p.X >= left && p.X < left + Width(x)) at.X = x;
-            for (int y = 1; y <= MaxY && at.Y == 0; top += Height(y), y++)
-                if (p.Y >= top && p.Y < top + Height(y)) at.Y = y;
+            for (int x = 1; x <= MaxX && at.X == 0; left += ColWidth(x), x++)
+                if (p.X >= left && p.X < left + ColWidth(x)) at.X = x;
+            for (int y = 1; y <= MaxY && at.Y == 0; top += RowHeight(y), y++)
+                if (p.Y >= top && p.Y < top + RowHeight(y)) at.Y = y;
             return at.X == 0 || at.Y == 0 ? Point.Empty : at;
         }
 
@@ -209,10 +209,10 @@ namespace Library
             int[] top = new int[MaxY + 2];
             left[1] = AutoScrollPosition.X;
             top[1] = AutoScrollPosition.Y;
-            for (int x = 1; x <= MaxX; x++) left[x + 1] = left[x] + Width(x);
-            for (int y = 1; y <= MaxY; y++) top[y + 1] = top[y] + Height(y);
+            for (int x = 1; x <= MaxX; x++) left[x + 1] = left[x] + ColWidth(x);
+            for (int y = 1; y <= MaxY; y++) top[y + 1] = top[y] + RowHeight(y);
             if (HotRow > 0 && HotRow <= MaxY)
-                g.FillRectangle(SystemBrushes.Highlight, left[1], top[HotRow], left[MaxX + 1] - left[1], Height(HotRow));
+                g.FillRectangle(SystemBrushes.Highlight, left[1], top[HotRow], left[MaxX + 1] - left[1], RowHeight(HotRow));
             using (Pen pen = new Pen(SystemColors.ControlDark))
             {
                 if ((GridLines & LedgerGridLines.X) != 0)
