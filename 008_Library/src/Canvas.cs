@@ -42,7 +42,6 @@ namespace Library {
         public int DrawResolution = 96;
         // Image format of the signatures that FileOut writes.
         public string ImageType = "PNG";
-        public string PrinterName = string.Empty;
 
         public Canvas() {
             Reset();
@@ -50,7 +49,7 @@ namespace Library {
 
         static Graphics MakeMeasure() {
             Graphics g = Graphics.FromImage(new Bitmap(1, 1));
-            g.PageUnit = GraphicsUnit.Point;
+            g.PageUnit = GraphicsUnit.Pixel;
             return g;
         }
 
@@ -62,15 +61,13 @@ namespace Library {
             FontName = "Times New Roman"; FontSize = 12;
             FontBold = FontItalic = FontUnder = false;
             Justify = 0;
+            error = false;
         }
 
         // Clears the canvas for the named printer ("" for none); Status tells whether it was found.
         public void Reset(string printer) {
             Reset();
-            PrinterName = printer;
-            PrinterSettings s = new PrinterSettings();
-            if (printer.Length > 0) s.PrinterName = printer;
-            error = printer.Length > 0 && !s.IsValid;
+            error = printer.Length > 0 && !new PrinterSettings { PrinterName = printer }.IsValid;
         }
 
         // True when the last Reset found an error.
@@ -119,8 +116,9 @@ namespace Library {
         }
 
         public void PutText(string text) {
-            Font f = new Font(FontName, FontSize, (FontBold ? FontStyle.Bold : 0) | (FontItalic ? FontStyle.Italic : 0) | (FontUnder ? FontStyle.Underline : 0));
-            int h = (int)(f.GetHeight(measure) * 20);
+            // Measured in a font of one pixel a twip.
+            Font f = new Font(FontName, FontSize * 20, (FontBold ? FontStyle.Bold : 0) | (FontItalic ? FontStyle.Italic : 0) | (FontUnder ? FontStyle.Underline : 0), GraphicsUnit.Pixel);
+            int h = (int)f.GetHeight(measure);
             int space = Width("a a", f) - Width("aa", f);
             // An empty text still takes a line of its height.
             string[] words = text.Length == 0 ? new string[] { "" } : text.Split(' ');
@@ -136,7 +134,7 @@ namespace Library {
         }
 
         static int Width(string s, Font f) {
-            return (int)(measure.MeasureString(s, f, PointF.Empty, StringFormat.GenericTypographic).Width * 20);
+            return (int)measure.MeasureString(s, f, PointF.Empty, StringFormat.GenericTypographic).Width;
         }
 
         // A signature spot of the given size in twips, set in the line like a word.
@@ -215,17 +213,16 @@ namespace Library {
             Flush();
             Size s = PageSize(page);
             Bitmap b = new Bitmap(Math.Max(1, s.Width * DrawResolution / 1440), Math.Max(1, s.Height * DrawResolution / 1440));
-            b.SetResolution(DrawResolution, DrawResolution);
             using (Graphics g = Graphics.FromImage(b)) {
                 g.Clear(Color.White);
-                g.PageUnit = GraphicsUnit.Point;
+                float k = DrawResolution / 1440f;
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                 foreach (Item t in items) {
                     if (t.page != page) continue;
-                    RectangleF r = new RectangleF(t.x / 20f, t.y / 20f, t.w / 20f, t.h / 20f);
+                    RectangleF r = new RectangleF(t.x * k, t.y * k, t.w * k, t.h * k);
                     if (t.sig == null) {
-                        using (Font f = new Font(t.font, t.size, t.style))
+                        using (Font f = new Font(t.font, t.size * DrawResolution / 72f, t.style, GraphicsUnit.Pixel))
                             g.DrawString(t.text, f, Brushes.Black, r.X, r.Y, StringFormat.GenericTypographic);
                         continue;
                     }
