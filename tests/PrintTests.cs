@@ -50,7 +50,7 @@ public class PrintTests
 
         Canvas canvas = new Canvas();
         Assert.Throws<Exception>(() => ProdPrintLoad.Invoke(Install, profile.GetString("ObjPrint"), profile, person, dataIn, dataOut, option, canvas));
-        option["PageCover"] = 1; option["PageReport"] = 1;
+        option["PageCover"] = 1; option["PageLedger"] = 1;
         ProdPrintLoad.Invoke(Install, profile.GetString("ObjPrint"), profile, person, dataIn, dataOut, option, canvas);
         Assert.Equal(3, canvas.PageTotal);
         string words = Words(canvas);

@@ -114,8 +114,8 @@ namespace AnnOptionPrint
 			// A cover page adds one page in front of the report. PagePre keeps those pages out of
 			// the header and footer loop and the page count.
 			if(DataOption.GetInt32("PageCover")==1) { WhatEmit=1; TFile.SubToken("$PageCover",""); PagePre+=1; }
-			if(DataOption.GetInt32("PageReport")==1) { WhatEmit=1; TFile.SubToken("$PageReport",""); }
-			// At least one of PageCover or PageReport must be 1. Otherwise the template would
+			if(DataOption.GetInt32("PageLedger")==1) { WhatEmit=1; TFile.SubToken("$PageReport",""); }
+			// At least one of PageCover or PageLedger must be 1. Otherwise the template would
 			// produce nothing, so printing stops here.
 			if(WhatEmit==0) throw(new Exception("Empty output (\"Page...\" indicators all off)"));
 
