@@ -90,6 +90,7 @@ public class PrintTests
         Assert.Equal(2, d.PageTotal);
         Assert.True(d.GetSigCap("Client").signed);
         Assert.Equal(40, d.GetSigCap("Client").bitmap.Width);
+        Assert.True(((Bitmap)d.GetSigCap("Client").bitmap).GetPixel(1, 1).R > 240);
         Assert.Contains("Signed", Words(d));
         File.WriteAllText(f, "not a canvas");
         Assert.ThrowsAny<Exception>(() => d.FileIn(f));

@@ -254,8 +254,15 @@ namespace Library {
             foreach (DictionaryEntry e in caps) {
                 CanvasSigCap c = (CanvasSigCap)e.Value;
                 MemoryStream m = new MemoryStream();
-                if (c.signed && c.bitmap != null)
-                    c.bitmap.Save(m, ImageType.ToUpper() == "JPEG" ? ImageFormat.Jpeg : ImageFormat.Png);
+                if (c.signed && c.bitmap != null) {
+                    // JPEG keeps no transparency: the signature goes onto white paper first.
+                    Bitmap w = new Bitmap(c.bitmap.Width, c.bitmap.Height);
+                    using (Graphics g = Graphics.FromImage(w)) {
+                        g.Clear(Color.White);
+                        g.DrawImage(c.bitmap, 0, 0, w.Width, w.Height);
+                    }
+                    w.Save(m, ImageType.ToUpper() == "JPEG" ? ImageFormat.Jpeg : ImageFormat.Png);
+                }
                 sigs[e.Key] = new object[] { c.signed, m.ToArray() };
             }
             using (FileStream f = File.Create(path))
