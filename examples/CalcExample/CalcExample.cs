@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Text.RegularExpressions;
 using Library;
 
@@ -7,7 +8,8 @@ using Library;
 //   mono CalcExample.exe <plug-in> <action> [Product=<index>] [name=value] [name[i]=value] ...
 // Each value goes into both the person and the input packet, as text; each plug-in reads its own
 // keys from the packet it uses. With Product=<index> the plug-in is a product calculator, given
-// the profiles of Product.NETRes rooted at that product.
+// the profiles of Product.NETRes rooted at that product; with Graphs=<folder> as well, each graph
+// of its GraphList is drawn by the profile's ObjGraph to <folder>/<name>.png, as FormMPDA shows it.
 class CalcExample
 {
     static int Main(string[] args)
@@ -19,13 +21,14 @@ class CalcExample
         }
         string rpath = new AssemblyInfo().RPath;
         Packet person = new Packet(), dataIn = new Packet(), dataOut = new Packet();
-        string product = null;
+        string product = null, graphs = null;
         for (int i = 2; i < args.Length; i++)
         {
             Match m = Regex.Match(args[i], @"^(\w+)(?:\[(\d+)\])?=(.*)$");
             if (!m.Success) { Console.WriteLine("Not name=value: " + args[i]); return 1; }
             string name = m.Groups[1].Value, value = m.Groups[3].Value;
             if (string.Compare(name, "Product", true) == 0) product = value;
+            else if (string.Compare(name, "Graphs", true) == 0) graphs = value;
             else if (m.Groups[2].Success) person[name, int.Parse(m.Groups[2].Value)] = dataIn[name, int.Parse(m.Groups[2].Value)] = value;
             else person[name] = dataIn[name] = value;
         }
@@ -33,6 +36,7 @@ class CalcExample
         {
             if (product == null) BaseCalcLoad.Invoke(rpath, args[0], person, dataIn, dataOut, args[1]);
             else ProdCalcLoad.Invoke(rpath, args[0], Profile(rpath, product), person, dataIn, dataOut, args[1]);
+            if (graphs != null) Draw(rpath, Profile(rpath, product), person, dataIn, dataOut, graphs);
         }
         catch (Exception e)
         {
@@ -54,6 +58,29 @@ class CalcExample
                 profile.MarkupIn(new ResLoad().LoadString(rpath + "Product.NETRes|" + e.Name), "Profile");
         profile.Root = "Product(" + index + ")";
         return profile;
+    }
+
+    // FormMPDA's options for each graph (Theme 0, no layout) and its ground, at its size of 3:2.
+    static void Draw(string rpath, ProdProfile profile, Packet person, Packet dataIn, Packet dataOut, string folder)
+    {
+        foreach (string name in dataOut.GetString("GraphList").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            Packet option = new Packet();
+            option["Graph"] = name;
+            option["Theme"] = 0;
+            Graph g = new Graph();
+            ProdGraphLoad.Invoke(rpath, profile.GetString("ObjGraph"), profile, person, dataIn, dataOut, option, g);
+            using (Bitmap b = new Bitmap(600, 400))
+            {
+                using (Graphics gr = Graphics.FromImage(b))
+                {
+                    gr.Clear(Color.DarkGray);
+                    g.Render(gr, new Rectangle(0, 0, 600, 400));
+                }
+                b.Save(System.IO.Path.Combine(folder, g.Name + ".png"));
+            }
+            Console.WriteLine(g.Name + ": " + g.Description.Replace("\r\n", " "));
+        }
     }
 
     // One line per value, then one line per array with its entries by index.
