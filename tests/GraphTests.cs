@@ -1,7 +1,9 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
+using System.Xml;
 using Library;
 using Xunit;
 
@@ -90,5 +92,89 @@ public class GraphTests
         Assert.Equal("0.6,0.2 0.7,0.2", g.Layout);
         c.Drag(150, 190, 100, 100);
         Assert.Equal("0.6,0.2 0.7,0.2", g.Layout);
+    }
+
+    static readonly string RPath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../install/"));
+
+    // MPDACalc's Values for 100,000 at 60 in OH with 7,000 a year asked from 70, which gives all
+    // three graphs, then MPDAGraph through the loader as FormMPDA calls it.
+    static Packet Values(out ProdProfile profile)
+    {
+        profile = new ProdProfile();
+        profile.MarkupIn(new ResLoad().LoadString(RPath + "Product.NETRes|_MPDA.xml"), "Profile");
+        profile.Root = "Product(MPDA)";
+        Packet dataIn = new Packet(), dataOut = new Packet();
+        dataIn["PropStateCode"] = "OH";
+        dataIn["MP", 60] = 100000m;
+        dataIn["WithType"] = "Amount";
+        for (int age = 70; age < 100; age++) dataIn["MW", age] = 7000m;
+        ProdCalcLoad.Invoke(RPath, profile.GetString("ObjCalc"), profile, Person(), dataIn, dataOut, "Values");
+        return dataOut;
+    }
+
+    static Packet Person()
+    {
+        Packet p = new Packet();
+        p["ClientAge"] = 60;
+        p["ClientName"] = "Pat Example";
+        return p;
+    }
+
+    static Graph MPDA(ProdProfile profile, Packet dataOut, string name, int theme = 0, string layout = null)
+    {
+        Packet option = new Packet();
+        option["Graph"] = name;
+        option["Theme"] = theme;
+        if (layout != null) option["Layout"] = layout;
+        Graph g = new Graph();
+        ProdGraphLoad.Invoke(RPath, profile.GetString("ObjGraph"), profile, Person(), new Packet(), dataOut, option, g);
+        return g;
+    }
+
+    // A series as FileOut writes it: its name, range and values.
+    static XmlElement Series(Graph g, string name)
+    {
+        string file = Path.GetTempFileName();
+        g.FileOut(file);
+        XmlDocument doc = new XmlDocument();
+        doc.Load(file);
+        File.Delete(file);
+        return (XmlElement)doc.SelectSingleNode("/Graph/Series[@Name='" + name + "']");
+    }
+
+    [Fact]
+    public void MPDAGraphDrawsEachGraphOfMPDACalcValues()
+    {
+        ProdProfile profile;
+        Packet o = Values(out profile);
+        Assert.Equal("TotalIncome,TotalPaid,AccountValue", o.GetString("GraphList"));
+        Graph g = MPDA(profile, o, "AccountValue", 0, "0.4,0.2 0.1,0.3");
+        Assert.Equal("AccountValue", g.Name);
+        Assert.Equal("0.4,0.2 0.1,0.3", g.Layout);
+        Assert.StartsWith("Based on total premiums of $100,000 and no withdrawals, your contract value will accumulate to at least $134,392 at age 70", g.Description);
+        // Values at 60 to 69 are drawn at 61 to 70.
+        XmlElement s = Series(g, "Projected Value");
+        Assert.Equal("61 70", s.GetAttribute("From") + " " + s.GetAttribute("To"));
+        Assert.StartsWith(o.GetDouble("IAVB", 60).ToString("R", CultureInfo.InvariantCulture) + " ", s.InnerText);
+        // Income is a running total over 70 to 99, drawn at 71 to 100.
+        g = MPDA(profile, o, "TotalIncome");
+        Assert.Equal("TotalIncome", g.Name);
+        double total = 0;
+        for (int age = 70; age < 100; age++) total += o.GetDouble("IW", age);
+        Assert.EndsWith(" " + total.ToString("R", CultureInfo.InvariantCulture), Series(g, "Total Income").InnerText);
+        Assert.Contains("This is more than you paid into your plan!", g.Description);
+        Assert.Contains("At age 100 this reduces to $25,187", g.Description);
+        Assert.NotNull(Series(MPDA(profile, o, "TotalPaid"), "Death Benefit"));
+    }
+
+    [Fact]
+    public void MPDAGraphRefusesAGraphNotListedAndABadTheme()
+    {
+        ProdProfile profile;
+        Packet o = Values(out profile);
+        Assert.Equal("Graph \"Bogus\" not available", Assert.Throws<Exception>(() => MPDA(profile, o, "Bogus")).Message);
+        Assert.Equal("Invalid \"Graph\"", Assert.Throws<Exception>(() => MPDA(profile, o, " ")).Message);
+        Assert.Equal("Graph \"TotalPaid\" not available", Assert.Throws<Exception>(() => MPDA(profile, new Packet(), "TotalPaid")).Message);
+        Assert.Equal("Invalid \"Theme\"", Assert.Throws<Exception>(() => MPDA(profile, o, "TotalPaid", 2)).Message);
     }
 }
