@@ -167,7 +167,9 @@ public class FormFindOutlay : Form
       TheSizer.Update(FontScale);
       TheSizer.FormMin(FontScale);
 
-      Init.FileLoad(IName);
+      // A first open finds no file yet and keeps the defaults.
+      try { Init.FileLoad(IName); }
+      catch { }
       Init.FormLoad(this);
 
       // This runs after the constructor, so saved values replace its defaults. They pass through

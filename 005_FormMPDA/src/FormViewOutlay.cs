@@ -218,7 +218,9 @@ namespace FormMPDA {
 
             // Load form.
 
-            Init.FileLoad(IName);
+            // A first open finds no file yet and keeps the defaults.
+            try { Init.FileLoad(IName); }
+            catch { }
             Init.FormLoad(this);
         }
         /// <summary>
