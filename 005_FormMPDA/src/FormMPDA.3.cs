@@ -557,7 +557,8 @@ namespace FormMPDA
       // 60 and Maximum 5, age_stop is 65 and the loop loads ages 60 to 64.
       int age_stop = AgeStart+this.Profile.GetInt32("MultiplePremium().Maximum");
       fbm.age_stop = age_stop;
-      fbm.Reset(age_start,age_stop);
+      // Reset takes its last age inclusive, as the withdrawal callers below pass it.
+      fbm.Reset(age_start,age_stop-1);
       ArrayList driver = new ArrayList();
       // Each driver entry is a label, a tab, then a value. The -1 entry is the find key that marks
       // an age as one to be solved for.

@@ -53,6 +53,8 @@ namespace Library
             Grid.Columns[0].ReadOnly = true;
             Grid.Columns[0].FillWeight = 40;
             Grid.Columns[0].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            Grid.Columns[0].DefaultCellStyle.SelectionBackColor = SystemColors.Window;
+            Grid.Columns[0].DefaultCellStyle.SelectionForeColor = SystemColors.WindowText;
             Grid.CellEndEdit += new DataGridViewCellEventHandler(Grid_CellEndEdit);
             Grid.CellMouseClick += new DataGridViewCellMouseEventHandler(Grid_CellMouseClick);
             Controls.Add(Grid);
