@@ -36,6 +36,7 @@ namespace Library
 
         // Format 1 shows a page's amounts as currency in FormInfo, any other as a plain number.
         public NumberFormatInfo FormInfo = new CultureInfo("en-US", false).NumberFormat;
+        // The designer's setting; the grid always draws on the window colour.
         public bool UseVisualStyleBackColor;
 
         public CtrlEditOutlay()
@@ -60,6 +61,7 @@ namespace Library
             Controls.Add(Grid);
         }
 
+        // The grid's font is the control's font times FontScale.
         public float FontScale
         {
             get { return font_scale; }
