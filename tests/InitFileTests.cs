@@ -59,6 +59,7 @@ public class InitFileTests
         Assert.Equal(2, check.GetInt32("Runs"));
         check.FileLoad(Path.Combine(folder, "B.Init"));
         Assert.Equal(6, check.GetInt32("Runs"));
-        Assert.Throws<FileNotFoundException>(() => cache.Load("None.Init"));
+        // A file not made yet loads empty beside its parent's, as a dialog's first open.
+        Assert.False(cache.Load("None.Init").Exists("Runs"));
     }
 }

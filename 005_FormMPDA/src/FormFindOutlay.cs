@@ -167,9 +167,7 @@ public class FormFindOutlay : Form
       TheSizer.Update(FontScale);
       TheSizer.FormMin(FontScale);
 
-      // A first open finds no file yet and keeps the defaults.
-      try { Init.FileLoad(IName); }
-      catch { }
+      Init.FileLoad(IName);
       Init.FormLoad(this);
 
       // This runs after the constructor, so saved values replace its defaults. They pass through

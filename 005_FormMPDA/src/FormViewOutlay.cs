@@ -218,9 +218,7 @@ namespace FormMPDA {
 
             // Load form.
 
-            // A first open finds no file yet and keeps the defaults.
-            try { Init.FileLoad(IName); }
-            catch { }
+            Init.FileLoad(IName);
             Init.FormLoad(this);
         }
         /// <summary>

@@ -25,11 +25,13 @@ namespace Library
         }
 
         // The file's path is kept even when it cannot be read, so a child can still find its
-        // folder after a first start with no file.
+        // folder after a first start with no file. A child's file that is not there yet (a
+        // dialog's first open) loads no tokens; FileSave makes it.
         public void FileLoad(string name)
         {
             FilePath = Resolve(name);
-            FileText(File.ReadAllText(FilePath));
+            if (Parent != null && !File.Exists(FilePath)) FileText(string.Empty);
+            else FileText(File.ReadAllText(FilePath));
         }
 
         public void FileSave(string name)

@@ -38,14 +38,7 @@ class LibraryExample
         InitCache cache = new InitCache(parent);
         foreach (string name in new string[] { "First.Init", "Second.Init" })
         {
-            InitFile f;
-            try { f = cache.Load(name); }
-            catch (FileNotFoundException)
-            {
-                // A file seen for the first time is made, then loaded through the cache.
-                new InitFile { Parent = parent }.FileSave(name);
-                f = cache.Load(name);
-            }
+            InitFile f = cache.Load(name);
             int runs = f.GetInt32("Runs") + 1;
             f.TokenSet("Runs", runs);
             f.TokenSet("LastRun", DateTime.Now);
