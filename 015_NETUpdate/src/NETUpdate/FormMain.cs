@@ -404,7 +404,7 @@ namespace NETUpdate
 			foreach (string folder in folders)
 			{
 				// Collect files
-				text += ReadFolder(rpath, folder + "\\");
+				text += ReadFolder(rpath, folder + Path.DirectorySeparatorChar);
 			}
 
 			return text;
@@ -735,7 +735,7 @@ namespace NETUpdate
 				if (words.Count == 1)
 				{
 					string fileCmd = BuildPath + ((string)GetString((TextParseWord)words[0], bank));
-					int index = fileCmd.LastIndexOf('\\');
+					int index = fileCmd.LastIndexOfAny(new char[] { '\\', '/' });
 
 					string fileDir = InFolder(BuildPath, fileCmd.Substring(0, index + 1));
 					string fileSel = fileCmd.Substring(index + 1);
@@ -910,7 +910,7 @@ namespace NETUpdate
 					string fileName = InFolder(BuildPath, BuildPath + cmd_file);
 					try
 					{
-						Directory.CreateDirectory(fileName.Substring(0, fileName.LastIndexOf("\\")));
+						Directory.CreateDirectory(fileName.Substring(0, fileName.LastIndexOfAny(new char[] { '\\', '/' })));
 						if (File.Exists(fileName))
 						{
 							if ((File.GetAttributes(fileName) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
@@ -997,7 +997,7 @@ namespace NETUpdate
 				{
 					string fileLoc = WorkPath.FolderBuild(WorkPathType.Local, TheGate, BuildName);
 					string fileCmd = fileLoc + (string)GetString((TextParseWord)words[0], bank);
-					int index = fileCmd.LastIndexOf('\\');
+					int index = fileCmd.LastIndexOfAny(new char[] { '\\', '/' });
 
 					string fileDir = InFolder(fileLoc, fileCmd.Substring(0, index + 1));
 					string fileSel = fileCmd.Substring(index + 1);
