@@ -50,7 +50,15 @@ public class StoreTests : IDisposable
     [Fact]
     public void SavedQuoteLoadsBackWithItsTagsAndValues()
     {
-        Save("Doe 2026", Quote("Doe, <Jane> & \"Jo\"\nJr", "100,000.00"));
+        // Graph 0 goes in and out as PullDataPreview and PushDataPreview carry it, through a file.
+        string file = Path.Combine(Store.TheGate, "Graph.tmp");
+        Directory.CreateDirectory(Store.TheGate);
+        Graph graph = new Graph();
+        graph.Name = "Values";
+        graph.FileOut(file);
+        ArrayList quote = Quote("Doe, <Jane> & \"Jo\"\nJr", "100,000.00");
+        ((Packet)quote[4])["Graphs", 0] = RawFile.Read(file);
+        Save("Doe 2026", quote);
         ArrayList back = FileStore.Load(Store.PathToStore, "Doe 2026");
         string tags = string.Empty;
         foreach (Packet p in back) tags += p.Tag + " ";
@@ -64,6 +72,10 @@ public class StoreTests : IDisposable
         Assert.True(preview.GetBoolean("IsSigned"));
         Assert.Equal(2, preview.SizeArray("Graphs"));
         Assert.Equal(new byte[] { 1, 2, 3 }, preview.GetFile("Graphs", 1));
+        RawFile.Write(file, preview.GetFile("Graphs", 0));
+        graph = new Graph();
+        graph.FileIn(file);
+        Assert.Equal("Values", graph.Name);
         Assert.Equal(5, Store.Load(null, null, null, 1f, "Doe 2026").Count);
         // FormMPDA's New falls back to its own defaults when the default quote can't be loaded.
         Assert.ThrowsAny<Exception>(() => FileStore.Load(Store.PathToStore, "Gone"));
@@ -105,9 +117,12 @@ public class StoreTests : IDisposable
         Assert.Equal("Roe, Rick", ((string[])Store.List()["Roe"])[1]);
         Assert.Equal(new byte[] { 1, 2, 3 }, ((Packet)FileStore.Load(Store.PathToStore, "Roe")[4]).GetFile("Graphs", 1));
 
-        Save("Doe", Quote("Doe, John", "1.00"));
+        // A name matches the stored one whatever its case.
+        Save("DOE", Quote("Doe, John", "1.00"));
         Save("New", Quote("New, Ned", "2.00"));
+        Assert.Equal("Doe, John", ((string[])Store.List()["Doe"])[1]);
         Assert.Equal(2, Store.RestoreFile(backup));
+        Assert.Equal(3, Directory.GetFiles(Store.PathToStore).Length);
         SortedList rows = Store.List();
         Assert.Equal(new object[] { "Doe", "New", "Roe" }, new ArrayList(rows.Keys).ToArray());
         Assert.Equal("Doe, Jane", ((string[])rows["Doe"])[1]);

@@ -46,7 +46,7 @@ namespace Library
                 list.MultiSelect = false;
                 list.HideSelection = false;
                 list.Bounds = new Rectangle(pad, pad, pad * 40, pad * 16);
-                foreach (string c in Columns) list.Columns.Add(c.Split('\t')[0], pad * 40 / Columns.Count - 2);
+                foreach (string c in Columns) list.Columns.Add(c.Split('\t')[0], (pad * 40 - 4) / Columns.Count);
                 SortedList rows = List();
                 foreach (DictionaryEntry e in rows)
                 {
@@ -119,7 +119,7 @@ namespace Library
                     string name = text.Text.Trim(), error = NameError(name);
                     if (error.Length > 0)
                         MyMessageBox.Show(f, error, f.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning, factor, lang);
-                    else if (!File.Exists(PathToStore + name + FileStore.Ext)
+                    else if (!File.Exists(PathToStore + Stored(name) + FileStore.Ext)
                         || MyMessageBox.Show(f, "\"" + name + "\" is stored already. Replace it?", f.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question, factor, lang) == DialogResult.Yes)
                         f.DialogResult = DialogResult.OK;
                 };
@@ -134,7 +134,7 @@ namespace Library
             try
             {
                 Make();
-                FileStore.Save(PathToStore, name, packets);
+                FileStore.Save(PathToStore, Stored(name), packets);
             }
             catch (Exception ex)
             {
@@ -149,7 +149,7 @@ namespace Library
                 d.Filter = "Backup (*.NETRes)|*.NETRes";
                 d.FileName = FileDir + ".NETRes";
                 if (d.ShowDialog(owner) != DialogResult.OK) return;
-                Report(owner, "Backup", lang, factor, delegate { return BackupFile(d.FileName) + " files saved to the backup."; });
+                Report(owner, "Backup", lang, factor, delegate { return "Files saved to the backup: " + BackupFile(d.FileName); });
             }
         }
 
@@ -160,7 +160,7 @@ namespace Library
             {
                 d.Filter = "Backup (*.NETRes)|*.NETRes";
                 if (d.ShowDialog(owner) != DialogResult.OK) return;
-                Report(owner, "Restore", lang, factor, delegate { return RestoreFile(d.FileName) + " files restored."; });
+                Report(owner, "Restore", lang, factor, delegate { return "Files restored: " + RestoreFile(d.FileName); });
             }
         }
 
@@ -182,7 +182,8 @@ namespace Library
             {
                 string name = Path.GetFileName(e.Name);
                 if (!name.EndsWith(FileStore.Ext, StringComparison.OrdinalIgnoreCase)) continue;
-                new ResLoad().Extract(file + "|" + e.Name, PathToStore + name);
+                name = Stored(name.Substring(0, name.Length - FileStore.Ext.Length));
+                new ResLoad().Extract(file + "|" + e.Name, PathToStore + name + FileStore.Ext);
                 count++;
             }
             return count;
@@ -212,6 +213,16 @@ namespace Library
                 result[name] = row;
             }
             return result;
+        }
+
+        // Names match without regard to case, as in the file names of Windows: the stored
+        // record that a name matches, or the name itself.
+        string Stored(string name)
+        {
+            if (Directory.Exists(PathToStore))
+                foreach (string file in Directory.GetFiles(PathToStore, "*" + FileStore.Ext))
+                    if (string.Compare(Path.GetFileNameWithoutExtension(file), name, true) == 0) return Path.GetFileNameWithoutExtension(file);
+            return name;
         }
 
         // Why a name can't name a stored file, or "" when it can.

@@ -14,7 +14,7 @@ class LibraryExample
     {
         if (args.Length == 0)
         {
-            Console.WriteLine("Examples: initcache <folder>, package <folder> <package> <restore folder>, chart <folder>");
+            Console.WriteLine("Examples: initcache <folder>, package <folder> <package> <restore folder>, chart <folder>, store <gate>");
             return 1;
         }
         switch (args[0].ToLower())
@@ -22,6 +22,7 @@ class LibraryExample
             case "initcache": return InitCacheExample(args[1]);
             case "package": return PackageExample(args[1], args[2], args[3]);
             case "chart": return ChartExample(args[1]);
+            case "store": return StoreExample(args[1]);
         }
         Console.WriteLine("Unknown example: " + args[0]);
         return 1;
@@ -194,6 +195,38 @@ class LibraryExample
             chart.Clear();
         }
         Console.WriteLine("Wrote bar, line, area, pie, pie-markup and image .png in " + Path.GetFullPath(folder));
+        return 0;
+    }
+
+    // Sets up a quote store as FormMPDA does, under the gate's data folder (a rooted gate is
+    // that folder), then runs its dialogs in turn: the name to save a quote under, the list to
+    // open one from (and pick the default), backup and restore.
+    static int StoreExample(string gate)
+    {
+        MyStore store = new MyStore();
+        store.TheGate = gate;
+        store.TheBuild = "MPDA";
+        store.FileDir = "Storage";
+        store.CanDef = true;
+        foreach (string c in new string[] { "Agent\tPerson/AgentNameReverse", "Client\tPerson/ClientNameReverse",
+            "Product\tProduct/ProductName", "Premium\tIn/TextPremium", "Description" }) store.Columns.Add(c);
+        store.Make();
+        Packet product = new Packet { Tag = "Product" }, person = new Packet { Tag = "Person" }, inData = new Packet { Tag = "In" };
+        product["ProductName"] = "MPDA 7";
+        person["AgentNameReverse"] = "Roe, Rick";
+        person["ClientNameReverse"] = "Doe, Jane";
+        inData["TextPremium"] = DateTime.Now.Second * 1000 + ".00";
+        System.Collections.ArrayList quote = new System.Collections.ArrayList { product, person, inData };
+        string name = store.NameTag(null, null, null, 1f);
+        Console.WriteLine("Save As: \"" + name + "\"");
+        if (name.Length > 0) store.Save(null, null, null, 1f, name, quote);
+        name = store.Select(null, null, null, 1f);
+        Console.WriteLine("Open: \"" + name + "\", default \"" + store.DefName + "\"");
+        if (name.Length > 0)
+            foreach (Packet p in store.Load(null, null, null, 1f, name)) Console.WriteLine(p.MarkupOut(true));
+        store.Backup(null, null, null, 1f);
+        store.Restore(null, null, null, 1f);
+        Console.WriteLine("Store: " + store.PathToStore);
         return 0;
     }
 
