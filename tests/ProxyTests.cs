@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Diagnostics;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -116,12 +117,62 @@ public class ProxyTests
         Assert.False(b.UsePopup);
     }
 
+    static string Install = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../install/");
+
+    // FormProxy reads its picture from LibProxy.NETRes beside Library.dll (xunit's copy of it).
+    static ManagerObj Manager(string url, int timeout)
+    {
+        File.Copy(Install + "LibProxy.NETRes", Path.Combine(Path.GetDirectoryName(typeof(ProxySetup).Assembly.Location), "LibProxy.NETRes"), true);
+        ProxySetup setup = new ProxySetup();
+        setup.ParamUser.UseProxy = false;
+        ManagerObj manager = setup.GetManager();
+        manager.Url = url;
+        manager.Timeout = timeout;
+        return manager;
+    }
+
+    [Fact]
+    public void AServiceCallBringsTheAnswerOfTheStandInBackWithTheWaitPopupShown()
+    {
+        Process server = Process.Start(new ProcessStartInfo("mono", "ServiceStandIn.exe") { WorkingDirectory = Install, UseShellExecute = false });
+        try
+        {
+            for (int i = 0; i < 100 && !Listening(8731); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            bool shown = false;
+            Timer t = new Timer();
+            t.Interval = 50;
+            t.Tick += delegate { foreach (Form f in Application.OpenForms) { shown |= f is FormProxy && f.Visible; } };
+            t.Start();
+            string answer = Manager("http://127.0.0.1:8731/Service/Service.asmx", 10000).Service("<Data><Gate Data=\"G\" /><Service Data=\"S\" /><Command Data=\"C\" /></Data>", "Key");
+            t.Stop();
+            Assert.Equal("<Data><Error Data=\"Gate &quot;G&quot; unknown\" /></Data>", answer);
+            Assert.True(shown);
+        }
+        finally
+        {
+            server.Kill();
+        }
+    }
+
+    static bool Listening(int port)
+    {
+        try
+        {
+            new TcpClient("127.0.0.1", port).Close();
+            return true;
+        }
+        catch (SocketException)
+        {
+            return false;
+        }
+    }
+
     [Fact]
     public void AServiceThatDoesNotAnswerTurnsThePopupToTimeoutWhereRetryCallsAgainAndFailEndsInTheError()
     {
-        // FormProxy reads its picture from LibProxy.NETRes beside Library.dll (xunit's copy of it).
-        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../install/LibProxy.NETRes"),
-            Path.Combine(Path.GetDirectoryName(typeof(ProxySetup).Assembly.Location), "LibProxy.NETRes"), true);
         TcpListener server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
         // Each call is held open, unanswered.
@@ -130,11 +181,7 @@ public class ProxyTests
         accept = r => { calls.Add(server.EndAcceptTcpClient(r)); server.BeginAcceptTcpClient(accept, null); };
         server.BeginAcceptTcpClient(accept, null);
 
-        ProxySetup setup = new ProxySetup();
-        setup.ParamUser.UseProxy = false;
-        ManagerObj manager = setup.GetManager();
-        manager.Url = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/Service.asmx";
-        manager.Timeout = 300;
+        ManagerObj manager = Manager("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/Service.asmx", 300);
         // Clicks "retry" on the first timeout panel and "fail" on the second, from another
         // thread through the popup's own queue, as the mouse would.
         string[] links = { "mouse_retry", "mouse_fail" };

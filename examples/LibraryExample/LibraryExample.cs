@@ -88,7 +88,7 @@ class LibraryExample
         ManagerObj manager = new ProxySetup().GetManager();
         manager.Url = url;
         manager.Timeout = timeout;
-        manager.Status = "Calling " + url;
+        manager.Status = "Calling the web service";
         try
         {
             Console.WriteLine(manager.Service("<Data><Gate Data=\"Example\" /><Service Data=\"Ping\" /><Command Data=\"Ping\" /></Data>", "Key"));
