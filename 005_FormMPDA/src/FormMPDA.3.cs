@@ -1044,7 +1044,7 @@ namespace FormMPDA
           {
           // Format
           caption = st["ErrHeading"];
-          message = st["ErrPrinter"];
+          message = st["ErrPrint"];
 
           // Show information
           MyMessageBox.Show(this,message,caption,MessageBoxButtons.OK,

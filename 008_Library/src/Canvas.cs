@@ -13,7 +13,7 @@ namespace Library {
     /// The page surface that plug-ins print onto and the programs preview, print and store.
     /// Every position and size is in twips, 1440 to the inch; pages are numbered from 1.
     /// </summary>
-    public class Canvas {
+    public partial class Canvas {
         // One word of text, or a signature spot when sig is set, placed on a page.
         [Serializable]
         class Item {
@@ -68,6 +68,7 @@ namespace Library {
         public void Reset(string printer) {
             Reset();
             error = printer.Length > 0 && !new PrinterSettings { PrinterName = printer }.IsValid;
+            printer_name = printer;
         }
 
         // True when the last Reset found an error.
