@@ -45,6 +45,7 @@ namespace Library
             clear.Click += new EventHandler(PushClear_Click);
             cancel.Name = "PushCancel"; cancel.Text = "Cancel"; cancel.DialogResult = DialogResult.Cancel;
             Controls.AddRange(new Control[] { Pad, clear, PushOK, cancel });
+            AcceptButton = PushOK;
             CancelButton = cancel;
             Load += new EventHandler(FormSignature_Load);
             FormClosing += new FormClosingEventHandler(FormSignature_FormClosing);
