@@ -1045,7 +1045,7 @@ namespace FormMPDA
           {
           // Format
           caption = st["ErrHeading"];
-          message = st["ErrPrinter"];
+          message = st["ErrPrint"];
 
           // Show information
           MyMessageBox.Show(this,message,caption,MessageBoxButtons.OK,
