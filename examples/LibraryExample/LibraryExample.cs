@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Xml;
+using System.Windows.Forms;
 using Library;
 
 // Does a host's part for the pieces of Library that no program here calls. Run it from the
@@ -14,7 +15,7 @@ class LibraryExample
     {
         if (args.Length == 0)
         {
-            Console.WriteLine("Examples: initcache <folder>, package <folder> <package> <restore folder>, chart <folder>");
+            Console.WriteLine("Examples: initcache <folder> | package <folder> <package> <restore folder> | chart <folder> | proxy | popup | service <url> <timeout ms>");
             return 1;
         }
         switch (args[0].ToLower())
@@ -22,6 +23,9 @@ class LibraryExample
             case "initcache": return InitCacheExample(args[1]);
             case "package": return PackageExample(args[1], args[2], args[3]);
             case "chart": return ChartExample(args[1]);
+            case "proxy": return ProxyExample();
+            case "popup": return PopupExample();
+            case "service": return ServiceExample(args[1], int.Parse(args[2]));
         }
         Console.WriteLine("Unknown example: " + args[0]);
         return 1;
@@ -206,5 +210,50 @@ class LibraryExample
         }
         picture.Save(file, ImageFormat.Png);
         return picture;
+    // The user's proxy settings dialog; on OK the settings are written to the registry and
+    // read back from it.
+    static int ProxyExample()
+    {
+        ProxySetup setup = new ProxySetup();
+        if (setup.FormUser(null, 1.0f) != DialogResult.OK)
+        {
+            Console.WriteLine("Cancelled");
+            return 1;
+        }
+        setup.ParamUser.Write();
+        ProxyParamUser p = new ProxyParamUser();
+        p.Read();
+        Console.WriteLine("Read back: UseProxy=" + p.UseProxy + " Host=" + p.ProxyHost + " Port=" + p.ProxyPort +
+            " UseCredential=" + p.UseCredential + " User=" + p.CredUser + " UseDomain=" + p.UseDomain + " Domain=" + p.DomainName);
+        return 0;
+    }
+
+    // The popup-window setting dialog.
+    static int PopupExample()
+    {
+        ProxySetup setup = new ProxySetup();
+        DialogResult r = setup.FormBuild(null, 1.0f);
+        Console.WriteLine(r + ": UsePopup=" + setup.ParamBuild.UsePopup);
+        return 0;
+    }
+
+    // A web-service call through the proxy settings, with its wait popup; past the timeout the
+    // popup offers retry and fail.
+    static int ServiceExample(string url, int timeout)
+    {
+        ManagerObj manager = new ProxySetup().GetManager();
+        manager.Url = url;
+        manager.Timeout = timeout;
+        manager.Status = "Calling " + url;
+        try
+        {
+            Console.WriteLine(manager.Service("<Data><Gate Data=\"Example\" /><Service Data=\"Ping\" /><Command Data=\"Ping\" /></Data>", "Key"));
+            return 0;
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine(e.Message);
+            return 1;
+        }
     }
 }
