@@ -210,6 +210,8 @@ class LibraryExample
         }
         picture.Save(file, ImageFormat.Png);
         return picture;
+    }
+
     // The user's proxy settings dialog; on OK the settings are written to the registry and
     // read back from it.
     static int ProxyExample()
