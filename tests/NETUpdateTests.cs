@@ -142,7 +142,11 @@ public class NETUpdateTests
         Assert.Equal("GATE3 KEY3 GetScript", asked);
         Assert.Equal("Extract data \"Rates.Init\" \r\nRename file \"Rates.Init\" to \"Old.Init\" \r\nDelete file \"Old.Init\" \r\n", bank["Activity"]);
         Assert.Equal("", bank["ErrorLog"]);
-        Directory.Delete(data2, true);
-        Registry.CurrentUser.DeleteSubKeyTree(WorkReg.PathToBuild(gate2, "B"));
+        foreach (string g in new string[] { gate, gate2 })
+        {
+            Directory.Delete(WorkPath.FolderBuild(WorkPathType.Local, g, ""), true);
+            string key = WorkReg.PathToBuild(g, "B");
+            Registry.CurrentUser.DeleteSubKeyTree(key.Substring(0, key.LastIndexOf('\\')), false);
+        }
     }
 }
