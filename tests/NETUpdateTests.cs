@@ -57,7 +57,10 @@ public class NETUpdateTests
         {
             service.StandardOutput.ReadLine();
             Process run = Mono(client, "NETUpdate.exe 30000 http://127.0.0.1:" + port + "/Service/Service.asmx TEST K TEST_BUILD Null");
-            Assert.True(run.WaitForExit(60000));
+            // A dialog would wait for a person: the run is then ended and fails.
+            bool ended = run.WaitForExit(60000);
+            if (!ended) run.Kill();
+            Assert.True(ended);
         }
         finally
         {
