@@ -3,8 +3,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Xml;
 using System.Windows.Forms;
+using System.Xml;
 using Library;
 
 // Does a host's part for the pieces of Library that no program here calls. Run it from the
@@ -15,17 +15,18 @@ class LibraryExample
     {
         if (args.Length == 0)
         {
-            Console.WriteLine("Examples: initcache <folder> | package <folder> <package> <restore folder> | chart <folder> | proxy | popup | service <url> <timeout ms>");
+            Console.WriteLine("Examples: initcache <folder>, package <folder> <package> <restore folder>, chart <folder>, store <gate>, proxy, popup, service <url> <timeout ms>");
             return 1;
         }
         switch (args[0].ToLower())
         {
             case "initcache": return InitCacheExample(args[1]);
-            case "package": return PackageExample(args[1], args[2], args[3]);
-            case "chart": return ChartExample(args[1]);
             case "proxy": return ProxyExample();
             case "popup": return PopupExample();
             case "service": return ServiceExample(args[1], int.Parse(args[2]));
+            case "package": return PackageExample(args[1], args[2], args[3]);
+            case "chart": return ChartExample(args[1]);
+            case "store": return StoreExample(args[1]);
         }
         Console.WriteLine("Unknown example: " + args[0]);
         return 1;
@@ -42,14 +43,7 @@ class LibraryExample
         InitCache cache = new InitCache(parent);
         foreach (string name in new string[] { "First.Init", "Second.Init" })
         {
-            InitFile f;
-            try { f = cache.Load(name); }
-            catch (FileNotFoundException)
-            {
-                // A file seen for the first time is made, then loaded through the cache.
-                new InitFile { Parent = parent }.FileSave(name);
-                f = cache.Load(name);
-            }
+            InitFile f = cache.Load(name);
             int runs = f.GetInt32("Runs") + 1;
             f.TokenSet("Runs", runs);
             f.TokenSet("LastRun", DateTime.Now);
@@ -58,6 +52,53 @@ class LibraryExample
         cache.Flush();
         Console.WriteLine("Saved both in " + Path.GetFullPath(folder));
         return 0;
+    }
+
+    // The user's proxy settings dialog; on OK the settings are written to the registry and
+    // read back from it.
+    static int ProxyExample()
+    {
+        ProxySetup setup = new ProxySetup();
+        if (setup.FormUser(null, 1.0f) != DialogResult.OK)
+        {
+            Console.WriteLine("Cancelled");
+            return 1;
+        }
+        setup.ParamUser.Write();
+        ProxyParamUser p = new ProxyParamUser();
+        p.Read();
+        Console.WriteLine("Read back: UseProxy=" + p.UseProxy + " Host=" + p.ProxyHost + " Port=" + p.ProxyPort +
+            " UseCredential=" + p.UseCredential + " User=" + p.CredUser + " UseDomain=" + p.UseDomain + " Domain=" + p.DomainName);
+        return 0;
+    }
+
+    // The popup-window setting dialog.
+    static int PopupExample()
+    {
+        ProxySetup setup = new ProxySetup();
+        DialogResult r = setup.FormBuild(null, 1.0f);
+        Console.WriteLine(r + ": UsePopup=" + setup.ParamBuild.UsePopup);
+        return 0;
+    }
+
+    // A web-service call through the proxy settings, with its wait popup; past the timeout the
+    // popup offers retry and fail.
+    static int ServiceExample(string url, int timeout)
+    {
+        ManagerObj manager = new ProxySetup().GetManager();
+        manager.Url = url;
+        manager.Timeout = timeout;
+        manager.Status = "Calling the web service";
+        try
+        {
+            Console.WriteLine(manager.Service("<Data><Gate Data=\"Example\" /><Service Data=\"Ping\" /><Command Data=\"Ping\" /></Data>", "Key"));
+            return 0;
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine(e.Message);
+            return 1;
+        }
     }
 
     // Makes a build package from a folder, reads and validates it, prints the update script
@@ -201,6 +242,38 @@ class LibraryExample
         return 0;
     }
 
+    // Sets up a quote store as FormMPDA does, under the gate's data folder (a rooted gate is
+    // that folder), then runs its dialogs in turn: the name to save a quote under, the list to
+    // open one from (and pick the default), backup and restore.
+    static int StoreExample(string gate)
+    {
+        MyStore store = new MyStore();
+        store.TheGate = gate;
+        store.TheBuild = "MPDA";
+        store.FileDir = "Storage";
+        store.CanDef = true;
+        foreach (string c in new string[] { "Agent\tPerson/AgentNameReverse", "Client\tPerson/ClientNameReverse",
+            "Product\tProduct/ProductName", "Premium\tIn/TextPremium", "Description" }) store.Columns.Add(c);
+        store.Make();
+        Packet product = new Packet { Tag = "Product" }, person = new Packet { Tag = "Person" }, inData = new Packet { Tag = "In" };
+        product["ProductName"] = "MPDA 7";
+        person["AgentNameReverse"] = "Roe, Rick";
+        person["ClientNameReverse"] = "Doe, Jane";
+        inData["TextPremium"] = DateTime.Now.Second * 1000 + ".00";
+        System.Collections.ArrayList quote = new System.Collections.ArrayList { product, person, inData };
+        string name = store.NameTag(null, null, null, 1f);
+        Console.WriteLine("Save As: \"" + name + "\"");
+        if (name.Length > 0) store.Save(null, null, null, 1f, name, quote);
+        name = store.Select(null, null, null, 1f);
+        Console.WriteLine("Open: \"" + name + "\", default \"" + store.DefName + "\"");
+        if (name.Length > 0)
+            foreach (Packet p in store.Load(null, null, null, 1f, name)) Console.WriteLine(p.MarkupOut(true));
+        store.Backup(null, null, null, 1f);
+        store.Restore(null, null, null, 1f);
+        Console.WriteLine("Store: " + store.PathToStore);
+        return 0;
+    }
+
     static Bitmap Draw(ChartList chart, string file)
     {
         Bitmap picture = new Bitmap(600, 400);
@@ -210,52 +283,5 @@ class LibraryExample
         }
         picture.Save(file, ImageFormat.Png);
         return picture;
-    }
-
-    // The user's proxy settings dialog; on OK the settings are written to the registry and
-    // read back from it.
-    static int ProxyExample()
-    {
-        ProxySetup setup = new ProxySetup();
-        if (setup.FormUser(null, 1.0f) != DialogResult.OK)
-        {
-            Console.WriteLine("Cancelled");
-            return 1;
-        }
-        setup.ParamUser.Write();
-        ProxyParamUser p = new ProxyParamUser();
-        p.Read();
-        Console.WriteLine("Read back: UseProxy=" + p.UseProxy + " Host=" + p.ProxyHost + " Port=" + p.ProxyPort +
-            " UseCredential=" + p.UseCredential + " User=" + p.CredUser + " UseDomain=" + p.UseDomain + " Domain=" + p.DomainName);
-        return 0;
-    }
-
-    // The popup-window setting dialog.
-    static int PopupExample()
-    {
-        ProxySetup setup = new ProxySetup();
-        DialogResult r = setup.FormBuild(null, 1.0f);
-        Console.WriteLine(r + ": UsePopup=" + setup.ParamBuild.UsePopup);
-        return 0;
-    }
-
-    // A web-service call through the proxy settings, with its wait popup; past the timeout the
-    // popup offers retry and fail.
-    static int ServiceExample(string url, int timeout)
-    {
-        ManagerObj manager = new ProxySetup().GetManager();
-        manager.Url = url;
-        manager.Timeout = timeout;
-        manager.Status = "Calling " + url;
-        try
-        {
-            Console.WriteLine(manager.Service("<Data><Gate Data=\"Example\" /><Service Data=\"Ping\" /><Command Data=\"Ping\" /></Data>", "Key"));
-            return 0;
-        }
-        catch (Exception e)
-        {
-            Console.WriteLine(e.Message);
-            return 1;
-        }
     }
 }
