@@ -4,7 +4,8 @@
 // Settings (port, package and install folders, each gate's key) are in ServiceStandIn.Init
 // beside it.
 //   ServiceStandIn.exe                        serves until it is stopped
-//   ServiceStandIn.exe pack <build> [folder]  makes the package of a build from a folder
+//   ServiceStandIn.exe pack <build> [folder [script]]  makes the package of a build from a
+//                                             folder, with the update script of a file
 using System;
 using System.Collections;
 using System.Globalization;
@@ -31,6 +32,7 @@ class ServiceStandIn
             string folder = args.Length > 2 ? Folder(args[2], Environment.CurrentDirectory) : Folder(Settings.GetString("InstallPath"), RPath);
             BuildPackage build = new BuildPackage();
             build.PackAuto(folder);
+            if (args.Length > 3) build.Registry.Script.Text = File.ReadAllText(args[3]);
             Directory.CreateDirectory(Folder(Settings.GetString("PackagePath"), RPath));
             build.PackBuild(PackageFile(args[1]));
             Console.WriteLine("Package " + PackageFile(args[1]) + " made from " + folder);
