@@ -47,7 +47,7 @@ namespace FormMPDA {
 				string	target = RPath + OnlineHelp;
 				if (anchor.Length > 0)
 					target += "#" + anchor;
-				System.Diagnostics.Process.Start("IExplore.exe", target);
+				System.Diagnostics.Process.Start("IExplore.exe", "\"" + target + "\"");
 			}
 		}
 
