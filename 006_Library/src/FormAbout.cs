@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Diagnostics;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Library
@@ -29,7 +30,7 @@ namespace Library
             picture.Image = new ResLoad().LoadImage(res_file + "|About.BMP");
             Controls.Add(picture);
             ArrayList lines = new ArrayList();
-            lines.Add("Version " + Application.ProductVersion);
+            lines.Add("Version " + Assembly.GetEntryAssembly().GetName().Version);
             if (update_next.Length > 0) lines.Add("Next update check: " + update_next);
             lines.AddRange(links);
             for (int i = 0; i < lines.Count; i++, y += pad * 3 / 2)
