@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Library;
 using Xunit;
 
+[Collection("ServiceStandIn")]
 public class ProxyTests
 {
     // Runs "act" on the first open form of type T once the dialog is up.

@@ -1,3 +1,6 @@
+using System.Windows.Forms;
+using System.Xml;
+
 namespace Library
 {
     /// <summary>
@@ -10,6 +13,17 @@ namespace Library
         {
             ProdCalc calc = (ProdCalc)BaseCalcLoad.Create(rpath, name);
             calc.DoCalc(Profile, DataPerson, DataIn, DataOut, Action);
+        }
+
+        // The same action run by the web service on the product named by its index; DataOut
+        // becomes the service's, and stays as it was when the call fails.
+        public static void Service(Form Parent, ProxySetup Setup, string Url, int Timeout, string Gate, string Key, string ProdIndex, Packet DataPerson, Packet DataIn, Packet DataOut, string Action)
+        {
+            XmlElement answer = ProxyCall.Product(Parent, Setup, Url, Timeout, Gate, Key, "Calc",
+                ProxyCall.Value("Product", ProdIndex) + ProxyCall.Value("Action", Action) + ProxyCall.Packets(DataPerson, DataIn, DataOut));
+            if (answer == null) return;
+            DataOut.Reset();
+            DataOut.MarkupIn(answer["Out"].OuterXml, "Out");
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Windows.Forms;
 using System.Xml;
 
 namespace Library
@@ -56,6 +57,14 @@ namespace Library
             foreach (string name in Values.ListValue())
                 if (!name.StartsWith(path, StringComparison.OrdinalIgnoreCase)) keep[name] = Values[name];
             Values = keep;
+        }
+
+        // Adds the records of the profiles that the web service reads from its Product resource.
+        public void LoadService(Form Parent, ProxySetup Setup, string Url, int Timeout, string Gate, string Key)
+        {
+            XmlElement answer = ProxyCall.Product(Parent, Setup, Url, Timeout, Gate, Key, "Profile", string.Empty);
+            if (answer == null) return;
+            foreach (XmlElement e in answer.GetElementsByTagName("Profile")) MarkupIn(e.OuterXml, "Profile");
         }
 
         // Adds the records found under the element named root to those already held.

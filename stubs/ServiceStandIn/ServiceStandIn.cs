@@ -1,6 +1,7 @@
 // Stand-in for the project's web service, Service.asmx: the one SOAP 1.1 method
 // Service(string Data, string Key) -> string that ManagerSoap calls. It listens on loopback
-// only and answers from the project's own classes: the Update service from BuildPackage.
+// only and answers from the project's own classes: the Update service from BuildPackage, the
+// Product service (FormMPDA's service mode) from Product.NETRes and the plug-ins beside it.
 // Settings (port, package and install folders, each gate's key) are in ServiceStandIn.Init
 // beside it.
 //   ServiceStandIn.exe                        serves until it is stopped
@@ -115,12 +116,78 @@ class ServiceStandIn
             XmlElement p = top["Parameter"];
             if (service == "Update" && command == "GetScript") return "<Data><Script>" + MyXMLEscape.Out(GetScript(p)) + "</Script></Data>";
             if (service == "Update" && command == "GetUpdate") return "<Data><Update>" + MyXMLEscape.Out(GetUpdate(p)) + "</Update></Data>";
+            if (service == "Product") return Product(command, p);
             throw new Exception("Service \"" + service + "\" command \"" + command + "\" unknown");
         }
         catch (Exception e)
         {
             return "<Data><Error Data=\"" + MyXMLEscape.Out(e.Message) + "\" /></Data>";
         }
+    }
+
+    // The profiles: each entry _*.xml of Product.NETRes, as FormMPDA reads them in direct mode.
+    // The other commands run the product's plug-in on the packets sent, as its loader's Invoke
+    // does: Calc sends back DataOut, Graph the graph and Print the canvas in their file forms.
+    static string Product(string command, XmlElement p)
+    {
+        StringBuilder answer = new StringBuilder("<Data>");
+        ProdProfile profile = new ProdProfile();
+        foreach (ResFileDirEntry e in new ResFile().GetDir(RPath + "Product.NETRes").Directory)
+        {
+            string entry = e.Name.ToUpper();
+            if (!entry.StartsWith("_") || !entry.EndsWith(".XML")) continue;
+            XmlDocument d = new XmlDocument();
+            d.LoadXml(new ResLoad().LoadString(RPath + "Product.NETRes|" + entry));
+            answer.Append(d.DocumentElement.OuterXml);
+            profile.MarkupIn(d.OuterXml, "Profile");
+        }
+        if (command == "Profile") return answer.Append("</Data>").ToString();
+
+        string index = p["Product"].GetAttribute("Data");
+        foreach (string r in profile.ListRecord(string.Empty))
+        {
+            profile.Root = r;
+            if (string.Compare(profile.GetString("Index"), index, true) == 0) break;
+            profile.Root = string.Empty;
+        }
+        if (profile.Root.Length == 0) throw new Exception("Product \"" + index + "\" not found");
+        Packet person = PacketOf(p, "Person"), dataIn = PacketOf(p, "In"), dataOut = PacketOf(p, "Out");
+        if (command == "Calc")
+        {
+            ProdCalcLoad.Invoke(RPath, profile.GetString("ObjCalc"), profile, person, dataIn, dataOut, p["Action"].GetAttribute("Data"));
+            return "<Data><Out>" + dataOut.MarkupOut(false) + "</Out></Data>";
+        }
+        string file = Path.GetTempFileName();
+        try
+        {
+            if (command == "Graph")
+            {
+                Graph graph = new Graph();
+                ProdGraphLoad.Invoke(RPath, profile.GetString("ObjGraph"), profile, person, dataIn, dataOut, PacketOf(p, "Option"), graph);
+                graph.FileOut(file);
+            }
+            else if (command == "Print")
+            {
+                command = "Canvas";
+                Canvas canvas = new Canvas();
+                canvas.ImageType = p["ImageType"].GetAttribute("Data");
+                ProdPrintLoad.Invoke(RPath, profile.GetString("ObjPrint"), profile, person, dataIn, dataOut, PacketOf(p, "Option"), canvas);
+                canvas.FileOut(file);
+            }
+            else throw new Exception("Service \"Product\" command \"" + command + "\" unknown");
+            return "<Data><" + command + " Data=\"" + Convert.ToBase64String(File.ReadAllBytes(file)) + "\" /></Data>";
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+
+    static Packet PacketOf(XmlElement p, string name)
+    {
+        Packet packet = new Packet();
+        packet.MarkupIn(p[name].OuterXml, name);
+        return packet;
     }
 
     static string Package(XmlElement p)
