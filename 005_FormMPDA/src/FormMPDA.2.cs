@@ -555,7 +555,7 @@ namespace FormMPDA
                 else
                 {
                     ResFile RF = new ResFile();
-                    ResFileDir RFD = RF.GetDir(RPath + name + ".NetRes");
+                    ResFileDir RFD = RF.GetDir(RPath + name + ".NETRes");
                     foreach (ResFileDirEntry RFDE in RFD.Directory)
                     {
                         string entry = RFDE.Name.ToUpper();
