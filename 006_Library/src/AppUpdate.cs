@@ -58,7 +58,7 @@ namespace Library
 
         public static DialogResult UpdateAsk(Form the_parent, XmlElement lang, float factor, ProxySetup p_setup, bool at_start)
         {
-            string text = at_start ? "It is time to check for an update of this program over the internet.  Check now?"
+            string text = at_start ? "It is time to check for an update of this program over the internet.  Check now?  No closes the program; it asks again at the next start."
                 : "Check for an update of this program over the internet now?";
             return MyMessageBox.Show(the_parent, text, "Internet Update", MessageBoxButtons.YesNo, MessageBoxIcon.Question, factor, lang);
         }
