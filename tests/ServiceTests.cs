@@ -76,7 +76,7 @@ public class ServiceTests : IClassFixture<ServiceTests.Server>
     }
 
     [Fact]
-    public void CalculationGivesTheDirectValuesAndAFailureIsToldAndKeepsDataOut()
+    public void CalculationGivesTheDirectValuesAndAFailureIsToldAndLeavesNone()
     {
         Packet served = new Packet();
         served["Stale"] = 1;
@@ -89,7 +89,7 @@ public class ServiceTests : IClassFixture<ServiceTests.Server>
         t.Start();
         ProdCalcLoad.Service(null, Setup, Url, 10000, Gate, Key, "None", person, dataIn, served, "Values");
         Assert.Contains("Product \"None\" not found", told);
-        Assert.Equal(Sorted(dataOut), Sorted(served));
+        Assert.Equal("", served.MarkupOut(false));
     }
 
     static string FileText(Action<string> fileOut)

@@ -16,14 +16,13 @@ namespace Library
         }
 
         // The same action run by the web service on the product named by its index; DataOut
-        // becomes the service's, and stays as it was when the call fails.
+        // becomes the service's, and is left empty when the call fails.
         public static void Service(Form Parent, ProxySetup Setup, string Url, int Timeout, string Gate, string Key, string ProdIndex, Packet DataPerson, Packet DataIn, Packet DataOut, string Action)
         {
             XmlElement answer = ProxyCall.Product(Parent, Setup, Url, Timeout, Gate, Key, "Calc",
                 ProxyCall.Value("Product", ProdIndex) + ProxyCall.Value("Action", Action) + ProxyCall.Packets(DataPerson, DataIn, DataOut));
-            if (answer == null) return;
             DataOut.Reset();
-            DataOut.MarkupIn(answer["Out"].OuterXml, "Out");
+            if (answer != null) DataOut.MarkupIn(answer["Out"].OuterXml, "Out");
         }
     }
 }
