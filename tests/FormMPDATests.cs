@@ -9,7 +9,7 @@ using Xunit;
 // FormMPDA as a host runs it: DoForm on the program in install/, driven through its own controls
 // and handlers once it is shown. Each message box it raises is answered (No where it asks, else
 // its first button) and its text kept.
-public class FormMPDATests
+public partial class FormMPDATests
 {
     static string Install = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../install/"));
     static Type FormType = Assembly.LoadFrom(Install + "FormMPDA.exe").GetType("FormMPDA.FormMPDA");
@@ -37,13 +37,13 @@ public class FormMPDATests
 
     void State(string drop, string code) { Pick(drop, o => ((StateItem)o).StateCode == code); }
 
-    // DoForm with the update check not due unless fresh; body runs once the form is shown, then
-    // the form closes with close (Cancel if it refuses to).
-    DialogResult Run(ProdFormMode mode, Action body, DialogResult close = DialogResult.Cancel, bool fresh = false, ProdFormAction host = null)
+    // DoForm with the update check not due unless fresh, and init as the user's init file if given;
+    // body runs once the form is shown, then the form closes with close (Cancel if it refuses to).
+    DialogResult Run(ProdFormMode mode, Action body, DialogResult close = DialogResult.Cancel, bool fresh = false, ProdFormAction host = null, string init = null)
     {
         Directory.CreateDirectory(Folder);
         AppUpdate.LastSet("DRASALIX", "DRASALIX_MPDA", DateTime.Now.Ticks);
-        File.WriteAllText(Folder + "FormMPDA.Init", fresh ? "" : "StartUp=" + File.GetLastWriteTimeUtc(Install + "FormMPDA.NETRes").Ticks);
+        File.WriteAllText(Folder + "FormMPDA.Init", init ?? (fresh ? "" : "StartUp=" + File.GetLastWriteTimeUtc(Install + "FormMPDA.NETRes").Ticks));
         form = (ProdForm)Activator.CreateInstance(FormType);
         form.DoAction = host;
         Exception failed = null;

@@ -1,90 +1,106 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using Library;
 using Xunit;
 
-// FormMPDA's Help menu and home-office lock as its handlers call them, on what the build ships
-// into the install folder; each dialog is driven by a timer, as a user would click it.
-public class HelpTests
+// FormMPDA's Help menu, its first-start tutorial and its home-office lock, through the form's own
+// handlers as FormMPDATests runs it; each dialog they open is driven by a timer, as a user would.
+public partial class FormMPDATests
 {
-    static readonly string RPath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../install/"));
-
-    // Shows a dialog and runs a step on each tick of one timer; another reads and closes each
-    // error message box that opens, as Mono fires no timer inside its own tick.
-    static DialogResult Drive(ArrayList said, EventHandler step, Func<DialogResult> show)
+    // Runs step on each tick with each open dialog of the named type, until disposed.
+    static Timer Steps(string type, Action<Form> step)
     {
-        Timer boxes = new Timer(), steps = new Timer();
-        boxes.Interval = steps.Interval = 50;
-        boxes.Tick += delegate
-        {
-            foreach (Form f in new ArrayList(Application.OpenForms))
-                if (f.Visible && f.Text == "Error") { said.Add(f.Controls[0].Text); f.Close(); }
-        };
-        steps.Tick += step;
-        boxes.Start();
-        steps.Start();
-        try { return show(); }
-        finally { boxes.Dispose(); steps.Dispose(); }
+        Timer t = new Timer { Interval = 100 };
+        t.Tick += delegate { foreach (Form d in new ArrayList(Application.OpenForms)) if (d.Visible && d.GetType().Name == type) step(d); };
+        t.Start();
+        return t;
     }
 
-    [Fact]
-    public void TheTutorialPlaysEachPageOfItsFile()
+    // Pages through the tutorial to its end, keeping each page's title.
+    static Timer Tutorial(ArrayList seen)
     {
-        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
-        Directory.CreateDirectory(folder);
-        InitFile init = new InitFile();
-        init.FileSave(folder + "FormMPDA.Init");
-        FormShow fs = new FormShow();
-        fs.RPath = RPath;
-        fs.Init.Parent = init;
-        fs.TheShow.FileIn(RPath + "Help\\Tutor_MPDA.NETPresent");
-        ArrayList seen = new ArrayList();
-        Drive(seen, delegate
+        return Steps("FormShow", d =>
         {
-            seen.Add(fs.Controls["ShowTitle"].Text);
-            Button next = (Button)fs.Controls["PushNext"];
-            (next.Enabled ? next : (Button)fs.Controls["PushClose"]).PerformClick();
-        }, delegate { fs.DoShow(null); return fs.DialogResult; });
-        XmlDocument d = new XmlDocument();
-        d.Load(RPath + "Help/Tutor_MPDA.NETPresent");
+            seen.Add(d.Controls["ShowTitle"].Text);
+            Button next = (Button)d.Controls["PushNext"];
+            (next.Enabled ? next : (Button)d.Controls["PushClose"]).PerformClick();
+        });
+    }
+
+    static object[] Titles()
+    {
+        XmlDocument x = new XmlDocument();
+        x.Load(Install + "Help/Tutor_MPDA.NETPresent");
         ArrayList titles = new ArrayList();
-        foreach (XmlElement page in d.DocumentElement.SelectNodes("Page")) titles.Add(page.GetAttribute("Title"));
-        Assert.Equal(titles.ToArray(), seen.ToArray());
-        Assert.True(File.Exists(folder + "FormShow.Init"));
+        foreach (XmlElement page in x.DocumentElement.SelectNodes("Page")) titles.Add(page.GetAttribute("Title"));
+        return titles.ToArray();
     }
 
     [Fact]
     public void HelpContentsHandsTheHelpPageToTheBrowser()
     {
-        string target = RPath + "Help\\Help_MPDA.html", cwd = Environment.CurrentDirectory;
-        File.Delete(RPath + "IExplore.log");
-        Assert.True(File.Exists(target));
-        // As FormMPDA's ShowHelpFile starts it, from the install folder.
-        Environment.CurrentDirectory = RPath;
-        try { Process.Start("IExplore.exe", "\"" + target + "\"").WaitForExit(); }
+        string log = Install + "IExplore.log", cwd = Environment.CurrentDirectory, said = "";
+        File.Delete(log);
+        // The browser is found in the install folder, where a user starts the program.
+        Environment.CurrentDirectory = Install;
+        try { Run(ProdFormMode.Stand, delegate { Call("MainHelpContents_Click", null, EventArgs.Empty); }); }
         finally { Environment.CurrentDirectory = cwd; }
-        Assert.Equal(target, File.ReadAllText(RPath + "IExplore.log").Trim());
+        for (int i = 0; i < 100 && said.Length == 0; i++, System.Threading.Thread.Sleep(100)) if (File.Exists(log)) said = File.ReadAllText(log);
+        Assert.Equal(Install + "Help\\Help_MPDA.html", said.Trim());
     }
 
     [Fact]
-    public void HomeOfficeRefusesAnEmptyAndAWrongPasswordAndStaysLocked()
+    public void HelpTutorialPlaysEachPage()
     {
-        // FormMPDA ships no password, so it hands the dialog an empty one.
-        Assert.DoesNotContain("UnlockPass", new ResLoad().LoadString(RPath + "FormMPDA.NETRes|Initialize.Init"));
-        FormMPDA.FormUnlock fu = new FormMPDA.FormUnlock(1f, string.Empty);
-        string[] typed = { string.Empty, "wrong" };
-        int n = 0;
-        ArrayList said = new ArrayList();
-        Assert.Equal(DialogResult.Cancel, Drive(said, delegate
+        ArrayList seen = new ArrayList();
+        using (Tutorial(seen)) Run(ProdFormMode.Stand, delegate { Call("MainHelpTutorial_Click", null, EventArgs.Empty); });
+        Assert.Equal(Titles(), seen.ToArray());
+    }
+
+    [Fact]
+    public void TheFirstStartPlaysTheTutorialOnce()
+    {
+        // The first start asks for the update (No ends it); once updated, the next start plays it.
+        Run(ProdFormMode.Stand, delegate { }, fresh: true);
+        string first = File.ReadAllText(Folder + "FormMPDA.Init");
+        ArrayList seen = new ArrayList();
+        using (Tutorial(seen)) Run(ProdFormMode.Stand, delegate { }, init: first);
+        Assert.Equal(Titles(), seen.ToArray());
+        Assert.DoesNotContain("AutoTutorial", File.ReadAllText(Folder + "FormMPDA.Init"));
+    }
+
+    [Fact]
+    public void HelpAboutShowsTheVersionAndTheNextUpdate()
+    {
+        ArrayList lines = new ArrayList();
+        Run(ProdFormMode.Stand, delegate
         {
-            if (n == typed.Length) { ((Button)fu.Controls["PushCancel"]).PerformClick(); return; }
-            fu.Controls["TextPassword"].Text = typed[n++];
-            ((Button)fu.Controls["PushOK"]).PerformClick();
-        }, fu.ShowDialog));
-        Assert.Equal(new object[] { "Enter the password.", "Incorrect password." }, said.ToArray());
+            using (Steps("FormAbout", d => { lines.Add(d.Text); foreach (Control c in d.Controls) if (c is Label) lines.Add(c.Text); d.Close(); }))
+                Call("MainHelpAbout_Click", null, EventArgs.Empty);
+        });
+        Assert.Equal(new object[] { "About Flexible Annuity", "Version " + FormType.Assembly.GetName().Version,
+            "Next update check: " + DateTime.Now.AddDays(1).ToShortDateString() }, lines.GetRange(0, 3).ToArray());
+    }
+
+    [Fact]
+    public void CtrlF1RefusesAnEmptyAndAWrongPasswordAndStaysLocked()
+    {
+        string[] typed = { "", "wrong" };
+        int n = 0;
+        Run(ProdFormMode.Stand, delegate
+        {
+            using (Steps("FormUnlock", d =>
+            {
+                if (n == typed.Length) { ((Button)d.Controls["PushCancel"]).PerformClick(); return; }
+                d.Controls["TextPassword"].Text = typed[n++];
+                ((Button)d.Controls["PushOK"]).PerformClick();
+            }))
+                Call("FormMPDA_KeyDown", null, new KeyEventArgs(Keys.Control | Keys.F1));
+            Assert.False(C<bool>("HomeOffice"));
+        });
+        Assert.Equal(new object[] { "Enter the password.", "Incorrect password." }, boxes.GetRange(0, 2).ToArray());
     }
 }

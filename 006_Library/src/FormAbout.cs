@@ -30,7 +30,7 @@ namespace Library
             picture.Image = new ResLoad().LoadImage(res_file + "|About.BMP");
             Controls.Add(picture);
             ArrayList lines = new ArrayList();
-            lines.Add("Version " + Assembly.GetEntryAssembly().GetName().Version);
+            lines.Add("Version " + Assembly.GetCallingAssembly().GetName().Version);
             if (update_next.Length > 0) lines.Add("Next update check: " + update_next);
             lines.AddRange(links);
             for (int i = 0; i < lines.Count; i++, y += pad * 3 / 2)
