@@ -19,12 +19,14 @@ public partial class FormMPDATests
         return t;
     }
 
-    // Pages through the tutorial to its end, keeping each page's title.
+    // Pages through the tutorial to its end, keeping each page's title (once: a click is lost while
+    // a dialog of another test keeps the form disabled).
     static Timer Tutorial(ArrayList seen)
     {
         return Steps("FormShow", d =>
         {
-            seen.Add(d.Controls["ShowTitle"].Text);
+            string title = d.Controls["ShowTitle"].Text;
+            if (seen.Count == 0 || (string)seen[seen.Count - 1] != title) seen.Add(title);
             Button next = (Button)d.Controls["PushNext"];
             (next.Enabled ? next : (Button)d.Controls["PushClose"]).PerformClick();
         });
@@ -89,13 +91,13 @@ public partial class FormMPDATests
     public void CtrlF1RefusesAnEmptyAndAWrongPasswordAndStaysLocked()
     {
         string[] typed = { "", "wrong" };
-        int n = 0;
         Run(ProdFormMode.Stand, delegate
         {
+            // Each entry until its refusal is seen, then Cancel.
             using (Steps("FormUnlock", d =>
             {
-                if (n == typed.Length) { ((Button)d.Controls["PushCancel"]).PerformClick(); return; }
-                d.Controls["TextPassword"].Text = typed[n++];
+                if (boxes.Count == typed.Length) { ((Button)d.Controls["PushCancel"]).PerformClick(); return; }
+                d.Controls["TextPassword"].Text = typed[boxes.Count];
                 ((Button)d.Controls["PushOK"]).PerformClick();
             }))
                 Call("FormMPDA_KeyDown", null, new KeyEventArgs(Keys.Control | Keys.F1));
