@@ -1132,7 +1132,7 @@ namespace FormMPDA
         String url = UrlSubstitute(ProdUrl);
 
         // Execute Browser
-        System.Diagnostics.Process.Start(url);
+        System.Diagnostics.Process.Start("IExplore.exe", "\"" + url + "\"");
         }
       }
 
