@@ -6,6 +6,7 @@ using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Xunit;
 
+[Collection("FormMPDA")]
 public class OutputTests
 {
     // A canvas of the given number of pages, a line of text on each.
