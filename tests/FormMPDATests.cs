@@ -8,7 +8,11 @@ using Xunit;
 
 // FormMPDA as a host runs it: DoForm on the program in install/, driven through its own controls
 // and handlers once it is shown. Each message box it raises is answered (No where it asks, else
-// its first button) and its text kept.
+// its first button) and its text kept; no other test runs meanwhile, so every box is the form's.
+[CollectionDefinition("FormMPDA", DisableParallelization = true)]
+public class FormMPDACollection { }
+
+[Collection("FormMPDA")]
 public class FormMPDATests
 {
     static string Install = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../install/"));
