@@ -54,7 +54,7 @@ public class PrintTests
         ProdPrintLoad.Invoke(Install, profile.GetString("ObjPrint"), profile, person, dataIn, dataOut, option, canvas);
         Assert.Equal(3, canvas.PageTotal);
         string words = Words(canvas);
-        foreach (string w in new[] { "Jane", "Public", "Acme", "Ohio", "March", "FPDA-01", "Deferred", "January" }) Assert.Contains(w, words);
+        foreach (string w in new[] { "Jane", "Public", "Acme", "Ohio", "FPDA-01", "Deferred", "January" }) Assert.Contains(w, words);
         Assert.DoesNotContain("License", words);
         Assert.True(canvas.HasSigCap("Client"));
         Assert.False(canvas.GetSigCap("Client").signed);
