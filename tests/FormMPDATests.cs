@@ -9,6 +9,7 @@ using Xunit;
 // FormMPDA as a host runs it: DoForm on the program in install/, driven through its own controls
 // and handlers once it is shown. Each message box it raises is answered (No where it asks, else
 // its first button) and its text kept.
+[Collection("FormMPDA")]
 public class FormMPDATests
 {
     static string Install = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../install/"));
