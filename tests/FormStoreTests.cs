@@ -30,22 +30,17 @@ public class FormStoreTests
     string Text(string box) { return C<TextBox>(box).Text; }
     string Stored(string name, string key) { return ((Packet)FileStore.Load(Store, name)[1]).GetString(key); }
 
-    static Control Find(Control parent, Predicate<Control> which)
+    static Control Find(Form f, Predicate<Control> which)
     {
-        foreach (Control c in parent.Controls)
-        {
-            if (which(c)) return c;
-            Control inner = Find(c, which);
-            if (inner != null) return inner;
-        }
+        foreach (Control c in f.Controls) if (which(c)) return c;
         return null;
     }
 
     void Answer(Form f)
     {
         object a = answers.Count > 0 ? answers.Dequeue() : DialogResult.No;
-        ListView list = (ListView)Find(f, c => c is ListView);
-        Control name = Find(f, c => c is TextBox || c is ComboBox);
+        ListView list = (ListView)Find(f, c => c.GetType() == typeof(ListView));
+        Control name = Find(f, c => c is TextBox || c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown);
         if (list != null)
         {
             foreach (ListViewItem item in list.Items)
@@ -97,7 +92,8 @@ public class FormStoreTests
         {
             foreach (Form f in new ArrayList(Application.OpenForms))
                 if (f != form && f.Visible && f.Enabled && !done.Contains(f)) { done.Add(f); Answer(f); }
-            if (after >= 0 && ++after % 30 == 0) form.DialogResult = DialogResult.Cancel;
+            // A close refused (Cancel) is tried again, out of this tick so its prompt is answered.
+            if (after >= 0 && ++after % 30 == 0) form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = DialogResult.None; form.DialogResult = DialogResult.Cancel; });
         };
         t.Start();
         form.DoForm(new Form(), ProdFormMode.Stand, new Packet(), new Packet(), new Packet(), new Packet(), new Packet(), new Packet(), new Canvas(), new ArrayList(), null, null, null);
@@ -161,6 +157,61 @@ public class FormStoreTests
             Tab("PageGraph");
             Assert.Equal(graph, C<CtrlFloatGraph>("PreviewGraph").TheGraph.Name);
             Assert.Empty(answers);
+        });
+    }
+
+    [Fact]
+    public void NewAsksToSaveAChangedQuote()
+    {
+        Run(delegate
+        {
+            Quote("Pat", "Lane", "100000");
+            answers.Enqueue(DialogResult.Cancel);
+            Menu("New");
+            Assert.Equal("Pat", Text("TextClientNameFirst"));
+            Menu("New");
+            Assert.Equal("", Text("TextClientNameFirst"));
+            Assert.Empty(Directory.GetFiles(Store));
+            Quote("Sam", "Stone", "50000");
+            answers.Enqueue(DialogResult.Yes); answers.Enqueue("Kept");
+            Menu("New");
+            Assert.Equal("", Text("TextClientNameFirst"));
+            Assert.Equal("Sam", Stored("Kept", "ClientNameFirst"));
+            Assert.Equal(new[] { "Save changes?", "Save changes?", "Save changes?" }, boxes.ToArray());
+        });
+    }
+
+    [Fact]
+    public void ClosingAChangedQuoteCancelStaysNoDiscardsYesSaves()
+    {
+        answers.Enqueue(DialogResult.Cancel); answers.Enqueue(DialogResult.No);
+        Run(delegate { Quote("Pat", "Lane", "100000"); });
+        Assert.Equal(2, boxes.Count);
+        Assert.Empty(Directory.GetFiles(Store));
+        answers.Enqueue(DialogResult.Yes); answers.Enqueue("Closed");
+        Run(delegate { Quote("Pat", "Lane", "100000"); });
+        Assert.Equal("Pat", Stored("Closed", "ClientNameFirst"));
+        Assert.Equal(3, boxes.Count);
+    }
+
+    [Fact]
+    public void BackupRestoresTheStoreIntoAnEmptiedOne()
+    {
+        string backup = Path.Combine(Path.GetTempPath(), "FormStoreTests" + Guid.NewGuid().ToString("N") + ".NETRes");
+        Run(delegate
+        {
+            Quote("Pat", "Lane", "100000");
+            answers.Enqueue("Lane");
+            Menu("SaveAs");
+            string saved = File.ReadAllText(Store + "Lane.xml");
+            answers.Enqueue(backup); answers.Enqueue(DialogResult.OK);
+            Menu("Backup");
+            Directory.Delete(Store, true);
+            answers.Enqueue(backup); answers.Enqueue(DialogResult.OK);
+            Menu("Restore");
+            File.Delete(backup);
+            Assert.Equal(new[] { "Files saved to the backup: 1", "Files restored: 1" }, boxes.ToArray());
+            Assert.Equal(saved, File.ReadAllText(Store + "Lane.xml"));
         });
     }
 }
