@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using Library;
 using Xunit;
 
+// Its form is a plain Form, which the FormMPDA tests would answer as a message box.
+[Collection("FormMPDA")]
 public class CtrlEditOutlayTests
 {
     static CtrlEditOutlay Editor(ArrayList keys)

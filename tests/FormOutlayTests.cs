@@ -8,7 +8,9 @@ using Xunit;
 
 // The Outlay tab's View and Find dialogs, opened by FormMPDA's own buttons as FormMPDATests opens
 // the form. Each dialog that shows is handed to the next step queued for it; each message box is
-// answered (No where it asks, else its first button) and its text kept.
+// answered (No where it asks, else its first button) and its text kept; the collection
+// "FormMPDA" runs them apart from the other tests that open windows.
+[Collection("FormMPDA")]
 public class FormOutlayTests
 {
     static string Install = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../install/"));
