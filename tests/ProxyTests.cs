@@ -208,6 +208,7 @@ public class ProxyTests
         Exception e = Assert.Throws<Exception>(() => manager.Service("<Data><Gate Data=\"G\" /><Service Data=\"S\" /><Command Data=\"C\" /></Data>", "Key"));
         server.Stop();
         Assert.Equal("Web service timed out {Gate=\"G\" Service=\"S\" Command=\"C\"}", e.Message);
-        Assert.Equal(2, calls.Count);
+        // The popup timed out twice: once for the first call and once for the call "retry" made.
+        Assert.Equal(2, clicks);
     }
 }
