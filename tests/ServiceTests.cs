@@ -47,6 +47,8 @@ public class ServiceTests : IClassFixture<ServiceTests.Server>
     public ServiceTests()
     {
         Setup.ParamUser.UseProxy = false;
+        // No wait popup, whose fading window could outlast a test (ProxyTests shows it).
+        Setup.ParamBuild.UsePopup = false;
         profile.MarkupIn(new ResLoad().LoadString(Install + "Product.NETRes|_MPDA.xml"), "Profile");
         profile.Root = "Product(MPDA)";
         person["ClientName"] = "Jane Q Public"; person["ClientNameFirst"] = "Jane"; person["ClientDOB"] = new DateTime(1960, 3, 4);
