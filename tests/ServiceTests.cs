@@ -37,7 +37,7 @@ public class ServiceTests : IClassFixture<ServiceTests.Server>
             }
         }
 
-        public void Dispose() { p.Kill(); }
+        public void Dispose() { if (!p.HasExited) p.Kill(); }
     }
 
     static ProxySetup Setup = new ProxySetup();
