@@ -1045,7 +1045,7 @@ namespace FormMPDA
           {
           // Format
           caption = st["ErrHeading"];
-          message = st["ErrPrinter"];
+          message = st["ErrPrint"];
 
           // Show information
           MyMessageBox.Show(this,message,caption,MessageBoxButtons.OK,
@@ -1132,7 +1132,7 @@ namespace FormMPDA
         String url = UrlSubstitute(ProdUrl);
 
         // Execute Browser
-        System.Diagnostics.Process.Start(url);
+        System.Diagnostics.Process.Start("IExplore.exe", "\"" + url + "\"");
         }
       }
 
