@@ -37,7 +37,7 @@ public class ServiceTests : IClassFixture<ServiceTests.Server>
             }
         }
 
-        public void Dispose() { p.Kill(); }
+        public void Dispose() { if (!p.HasExited) p.Kill(); }
     }
 
     static ProxySetup Setup = new ProxySetup();
@@ -47,6 +47,8 @@ public class ServiceTests : IClassFixture<ServiceTests.Server>
     public ServiceTests()
     {
         Setup.ParamUser.UseProxy = false;
+        // No wait popup, whose fading window could outlast a test (ProxyTests shows it).
+        Setup.ParamBuild.UsePopup = false;
         profile.MarkupIn(new ResLoad().LoadString(Install + "Product.NETRes|_MPDA.xml"), "Profile");
         profile.Root = "Product(MPDA)";
         person["ClientName"] = "Jane Q Public"; person["ClientNameFirst"] = "Jane"; person["ClientDOB"] = new DateTime(1960, 3, 4);
