@@ -43,25 +43,34 @@ public partial class FormMPDATests
 
     // DoForm with the update check not due unless fresh, and init as the user's init file if given;
     // body runs once the form is shown, then the form closes with close (Cancel if it refuses to).
-    DialogResult Run(ProdFormMode mode, Action body, DialogResult close = DialogResult.Cancel, bool fresh = false, ProdFormAction host = null, string init = null)
+    // With args, the program's own start runs the form instead, with those arguments.
+    DialogResult Run(ProdFormMode mode, Action body, DialogResult close = DialogResult.Cancel, bool fresh = false, ProdFormAction host = null, string init = null, string[] args = null)
     {
         Directory.CreateDirectory(Folder);
         AppUpdate.LastSet("DRASALIX", "DRASALIX_MPDA", DateTime.Now.Ticks);
         File.WriteAllText(Folder + "FormMPDA.Init", init ?? (fresh ? "" : "StartUp=" + File.GetLastWriteTimeUtc(Install + "FormMPDA.NETRes").Ticks));
-        form = (ProdForm)Activator.CreateInstance(FormType);
-        form.DoAction = host;
         Exception failed = null;
         int after = -1;
-        form.Shown += delegate
+        EventHandler shown = delegate
         {
             try { body(); }
             catch (Exception e) { failed = e; }
             after = 0;
             form.DialogResult = close;
         };
+        form = null;
+        if (args == null)
+        {
+            form = (ProdForm)Activator.CreateInstance(FormType);
+            form.DoAction = host;
+            form.Shown += shown;
+        }
         Timer t = new Timer { Interval = 100 };
         t.Tick += delegate
         {
+            if (form == null)
+                foreach (Form f in Application.OpenForms)
+                    if (FormType.IsInstanceOfType(f) && f.Visible) { form = (ProdForm)f; form.BeginInvoke(shown, f, EventArgs.Empty); break; }
             foreach (Form f in new ArrayList(Application.OpenForms))
                 if (f.GetType() == typeof(Form) && f.Visible)
                 {
@@ -74,7 +83,13 @@ public partial class FormMPDATests
             if (after >= 0 && ++after == 30) form.DialogResult = DialogResult.Cancel;
         };
         t.Start();
-        DialogResult r = form.DoForm(new Form(), mode, product, describe, person, dataIn, dataOut, new Packet(), new Canvas(), new ArrayList(), null, null, null);
+        DialogResult r;
+        if (args == null) r = form.DoForm(new Form(), mode, product, describe, person, dataIn, dataOut, new Packet(), new Canvas(), new ArrayList(), null, null, null);
+        else
+        {
+            FormType.Assembly.GetType("FormMPDA.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
+            r = form.DialogResult;
+        }
         t.Dispose();
         if (failed != null) throw new Exception("In the form: " + failed.GetBaseException().Message, failed);
         return r;
@@ -159,6 +174,34 @@ public partial class FormMPDATests
     }
 
     [Fact]
+    public void ASmallerFontSizeMakesTheFormSmallerAgain()
+    {
+        System.Drawing.Size medium = System.Drawing.Size.Empty;
+        Run(ProdFormMode.Stand, delegate
+        {
+            Call("MainViewMedium_Click", null, EventArgs.Empty);
+            medium = form.Size;
+            Call("MainViewLargest_Click", null, EventArgs.Empty);
+            Assert.True(form.Width > medium.Width);
+            Call("MainViewMedium_Click", null, EventArgs.Empty);
+            Assert.Equal(medium, form.Size);
+        });
+        Assert.Contains("FormWidth=" + medium.Width, File.ReadAllText(Folder + "FormMPDA.Init"));
+    }
+
+    [Fact]
+    public void EnterInABoxLeavesTheFormRunningWithoutItsButtons()
+    {
+        MethodInfo key = typeof(Form).GetMethod("ProcessDialogKey", Any);
+        Run(ProdFormMode.Stand, delegate
+        {
+            C<TextBox>("TextAgentNameFirst").Focus();
+            Assert.False((bool)key.Invoke(form, new object[] { Keys.Enter }));
+            Assert.True(form.Visible);
+        });
+    }
+
+    [Fact]
     public void ADueUpdateIsAskedFirstAndNoEndsTheRun()
     {
         bool shown = false;
@@ -196,5 +239,20 @@ public partial class FormMPDATests
         }, DialogResult.OK, false, host);
         Assert.Equal(DialogResult.OK, r);
         Assert.Equal(new object[] { 65, "Retirement" }, new object[] { dataOut.GetInt32("AgeStart"), describe.GetString("Description") });
+    }
+
+    [Fact]
+    public void AChildStartedAloneHasTheHostsClientAndClosesWithOK()
+    {
+        DialogResult r = Run(ProdFormMode.Child, delegate
+        {
+            Assert.Equal("Pat Example", C<Label>("TextRemoteName").Text);
+            Tab("PageOutlay");
+            Leave("TextPrem1", "100000");
+            Tab("PagePreview");
+            Assert.Empty(boxes);
+            Assert.True(C<Canvas>("TheCanvas").PageTotal >= 2);
+        }, DialogResult.OK, args: new[] { "Child" });
+        Assert.Equal(DialogResult.OK, r);
     }
 }

@@ -161,6 +161,29 @@ public class FormStoreTests
     }
 
     [Fact]
+    public void EachQuoteOpensWithItsOwnAgentEMail()
+    {
+        Run(delegate
+        {
+            Quote("Pat", "Lane", "100000");
+            C<TextBox>("TextAgentEMail").Text = "al@lane.example";
+            answers.Enqueue("Lane");
+            Menu("SaveAs");
+            Menu("New");
+            Quote("Sam", "Stone", "50000");
+            C<TextBox>("TextAgentEMail").Text = "al@stone.example";
+            answers.Enqueue("Stone");
+            Menu("SaveAs");
+            answers.Enqueue("Lane");
+            Menu("Open");
+            Assert.Equal("al@lane.example", Text("TextAgentEMail"));
+            answers.Enqueue("Stone");
+            Menu("Open");
+            Assert.Equal("al@stone.example", Text("TextAgentEMail"));
+        });
+    }
+
+    [Fact]
     public void NewAsksToSaveAChangedQuote()
     {
         Run(delegate

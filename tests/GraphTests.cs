@@ -98,14 +98,14 @@ public class GraphTests
 
     // MPDACalc's Values for 100,000 at 60 in OH with 7,000 a year asked from 70, which gives all
     // three graphs, then MPDAGraph through the loader as FormMPDA calls it.
-    static Packet Values(out ProdProfile profile)
+    static Packet Values(out ProdProfile profile, decimal premium = 100000m)
     {
         profile = new ProdProfile();
         profile.MarkupIn(new ResLoad().LoadString(RPath + "Product.NETRes|_MPDA.xml"), "Profile");
         profile.Root = "Product(MPDA)";
         Packet dataIn = new Packet(), dataOut = new Packet();
         dataIn["PropStateCode"] = "OH";
-        dataIn["MP", 60] = 100000m;
+        dataIn["MP", 60] = premium;
         dataIn["WithType"] = "Amount";
         for (int age = 70; age < 100; age++) dataIn["MW", age] = 7000m;
         ProdCalcLoad.Invoke(RPath, profile.GetString("ObjCalc"), profile, Person(), dataIn, dataOut, "Values");
@@ -165,6 +165,25 @@ public class GraphTests
         Assert.Contains("This is more than you paid into your plan!", g.Description);
         Assert.Contains("At age 100 this reduces to $25,187", g.Description);
         Assert.NotNull(Series(MPDA(profile, o, "TotalPaid"), "Death Benefit"));
+    }
+
+    [Fact]
+    public void TotalIncomeIsALineOverTheAreas()
+    {
+        // With 300,000 paid, the income of 7,000 a year lies under the paid area in every year.
+        ProdProfile profile;
+        Packet o = Values(out profile, 300000m);
+        Bitmap b = Draw(MPDA(profile, o, "TotalIncome"));
+        // The plot area runs from (60,50) to (240,170); the line crosses it from the first age's
+        // slot to the last's, in the income's yellow (255,255,96) smoothed at its edges.
+        int income = 0;
+        for (int x = 60; x < 240; x++)
+            for (int y = 50; y < 170; y++)
+            {
+                Color c = b.GetPixel(x, y);
+                if (c.R > 200 && c.G > 200 && c.B < 150) { income++; break; }
+            }
+        Assert.True(income > 150, income + " columns of income");
     }
 
     [Fact]

@@ -502,6 +502,8 @@ namespace FormMPDA
                         // Push Buttons
                         TabMain.TabPages.Remove(PageDescription);
                         Controls.Remove(PanelPush);
+                        AcceptButton = null;
+                        CancelButton = null;
                         break;
                     case ProdFormMode.Child:
                         ShowInTaskbar = false;

@@ -269,6 +269,7 @@ namespace FormMPDA {
 					DropAgentState.SelectedItem = TheState.GetStateItem(DropAgentState, DataPerson.GetString("AgentStateCode"));
 					TextAgentZip.Text				  = DataPerson.GetString("AgentZip");
 					TextAgentPhone.Text				= DataPerson.GetString("AgentPhone");
+					TextAgentEMail.Text				= DataPerson.GetString("AgentEMail");
 					TextAgentNumber.Text			= DataPerson.GetString("AgentNumber");
 					TextAgentLicense.Text			= DataPerson.GetString("AgentLicense");
 					TextClientNameFirst.Text	= DataPerson.GetString("ClientNameFirst");
@@ -337,6 +338,7 @@ namespace FormMPDA {
 					DataPerson["AgentStateName"]  = aState.StateName;
 					DataPerson["AgentZip"]        = TextAgentZip.Text.Trim();
 					DataPerson["AgentPhone"]      = TextAgentPhone.Text.Trim();
+					DataPerson["AgentEMail"]      = TextAgentEMail.Text.Trim();
 					DataPerson["AgentNumber"]     = TextAgentNumber.Text.Trim();
 					DataPerson["AgentLicense"]    = TextAgentLicense.Text.Trim();
           f_name                        = TextClientNameFirst.Text.Trim();

@@ -18,8 +18,16 @@ namespace FormMPDA
             if (args.Length > 0 && Array.IndexOf(new string[] { "applet", "stand", "child" }, args[0].ToLower()) >= 0)
                 mode = (ProdFormMode)Enum.Parse(typeof(ProdFormMode), args[0], true);
             Application.EnableVisualStyles();
+            // A child takes its agent and client from the host: here a fixed sample person.
+            Packet person = new Packet();
+            if (mode == ProdFormMode.Child)
+            {
+                person["AgentNameFirst"] = "Al"; person["AgentNameLast"] = "Agent"; person["AgentName"] = "Al Agent";
+                person["ClientNameFirst"] = "Pat"; person["ClientNameLast"] = "Example"; person["ClientName"] = "Pat Example";
+                person["ClientAge"] = 60; person["ClientSex"] = 0; person["ClientStateCode"] = "OH"; person["ClientStateName"] = "Ohio";
+            }
             FormMPDA form = new FormMPDA();
-            form.DoForm(new Form(), mode, new Packet(), new Packet(), new Packet(), new Packet(), new Packet(), new Packet(), new Canvas(), new ArrayList(), null, null, null);
+            form.DoForm(new Form(), mode, new Packet(), new Packet(), person, new Packet(), new Packet(), new Packet(), new Canvas(), new ArrayList(), null, null, null);
         }
     }
 }

@@ -54,11 +54,13 @@ namespace Library
         /// <summary>
         /// Gives every control its first place, size and font grown by the rate, in a form of its
         /// first client size grown by the rate (parents before children, so anchors don't move
-        /// what has been placed).
+        /// what has been placed). The minimum size of an earlier rate is let go first, so that a
+        /// smaller rate makes the form smaller.
         /// </summary>
         public void Update(float rate)
         {
             TheForm.SuspendLayout();
+            TheForm.MinimumSize = Size.Empty;
             TheForm.ClientSize = Grow(FormClient, rate);
             foreach (Item i in Items)
             {

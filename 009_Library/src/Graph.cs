@@ -85,6 +85,9 @@ namespace Library
 		// Labels and legends are 3.5% of the graph's height, and legend lines 6% apart.
 		private const float LabelSize = 0.035f;
 		private const float LegendStep = 0.06f;
+		// A series of this style, such as a running total, is a line of this width over the areas.
+		private const int LineStyle = 3;
+		private const float LineWide = 0.008f;
 
 		#endregion
 
@@ -168,9 +171,10 @@ namespace Library
 		}
 
 		/// <summary>
-		/// Adds a series over the columns from to to. Every series is an area from zero up to
-		/// its values; style is its depth: a higher style lies behind a lower one, and of two
-		/// with the same style the one added later lies behind.
+		/// Adds a series over the columns from to to. A series of style 3 is a line drawn over
+		/// the areas; any other is an area from zero up to its values, and its style is its
+		/// depth: a higher style lies behind a lower one, and of two with the same style the one
+		/// added later lies behind.
 		/// </summary>
 		public void
 		DataAdd(string name, int from, int to, Color the_color, int style)
@@ -441,6 +445,7 @@ namespace Library
 
 				ArrayList order = new ArrayList(series_list);
 				order.Reverse();
+				ArrayList lines = new ArrayList();
 				for (int style = MaxStyle(); style >= MinStyle(); style--)
 				{
 					foreach (Series s in order)
@@ -453,10 +458,12 @@ namespace Library
 							{
 								plot.List.Add(c >= s.From && c <= s.To ? new PlotData((float)(s.Value[c - s.From] / row_max)) : null);
 							}
-							PlotGraph.Area(chart, plot);
+							if (style == LineStyle) lines.Add(plot);
+							else PlotGraph.Area(chart, plot);
 						}
 					}
 				}
+				foreach (PlotList plot in lines) PlotGraph.Line(chart, plot, LineWide);
 
 				PlotGraph.YAxis(chart, label, PlotSide.Left, false, false);
 				label.Clear();
