@@ -247,6 +247,14 @@ public class CalcTests
         Assert.Contains("first 5 years", Assert.Throws<Exception>(() => MPDA(late, "Values")).Message);
         Assert.Throws<Exception>(() => MPDA(MPDAIn("OH", 100000m), ""));
         Assert.Throws<Exception>(() => MPDA(MPDAIn("OH", 100000m), "Values", 60, 2));
+        // Withdrawal modes run from 0 (annually) to 3 (monthly); a target age is a projected year.
+        Packet mode = MPDAIn("OH", 100000m);
+        mode["ModeWith"] = 4;
+        mode["MW", 62] = 5000m;
+        Assert.Contains("Invalid \"ModeWith\"", Assert.Throws<Exception>(() => MPDA(mode, "Values")).Message);
+        Packet expiry = MPDAIn("OH", 100000m);
+        expiry.Import(P("FindType", 0, "FindBasis", 0, "TargType", 0, "TargAge", 100, "TargAmount", 150000m));
+        Assert.Contains("must be from 60 to 99", Assert.Throws<Exception>(() => MPDA(expiry, "Find")).Message);
     }
 
     [Fact]

@@ -82,6 +82,10 @@ public class DataNetTests
         Assert.Equal("217-555-0100", p.GetString("ClientPhone"));
         Assert.Equal("ann@example.com", p.GetString("ClientEMail"));
         Assert.Equal(2, web.ReadTree(guid, store).FindNode(guid.id_household).my_child.Count);
+        // A token whose person is not in the tree still gives the household's address.
+        guid.id_person = Guid.NewGuid().ToString();
+        p = web.MakePacket(guid, store);
+        Assert.Equal("12 Oak Street||", p.GetString("ClientAddress") + "|" + p.GetString("ClientName") + "|" + p.GetString("ClientPhone"));
     }
 
     [Fact]

@@ -15,11 +15,11 @@ public class DataNetUtilTests
     {
         string rtf = Path.GetTempFileName();
         File.WriteAllText(rtf, @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0\fs24 $GroupName $PayerOrganization\par}");
-        TableBasic t = new TableBasic("Group", "GroupIdentity", "GroupNumber", "Name", "HasPayer", "NameFirst", "NameLast", "PayerOrganization", "PayerCity", "PayerStateCode", "PayerZip", "DiscountList");
+        TableBasic t = new TableBasic("Group", "GroupIdentity", "GroupNumber", "Name", "HasPayer", "PayerNameFirst", "PayerNameLast", "PayerOrganization", "PayerCity", "PayerStateCode", "PayerZip", "DiscountList");
         t["GroupIdentity"].MyData = 1001L;
         t["Name"].MyData = "Teachers";
-        t["NameFirst"].MyData = "Paul";
-        t["NameLast"].MyData = "Payne";
+        t["PayerNameFirst"].MyData = "Paul";
+        t["PayerNameLast"].MyData = "Payne";
         t["PayerOrganization"].MyData = "Schools";
         t["PayerCity"].MyData = "Springfield";
         t["PayerStateCode"].MyData = "IL";

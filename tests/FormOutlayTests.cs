@@ -159,14 +159,21 @@ public class FormOutlayTests
     }
 
     [Fact]
-    public void FindRefusesOkWithNoYearMarked()
+    public void FindRefusesOkWithNoYearMarkedAndKeepsTheCentsOfATypedTarget()
     {
+        object typed = null;
         Run(delegate
         {
             steps.Enqueue(Find(0, 70, 300000m));
-            steps.Enqueue((Action<Form>)delegate (Form f) { f.DialogResult = DialogResult.Cancel; });
+            steps.Enqueue((Action<Form>)delegate (Form f)
+            {
+                f.Controls.Find("TextAmount", true)[0].Text = "1234.56";
+                f.GetType().GetMethod("TextAmount_Leave", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                typed = Get(f, "TargetAmount");
+                f.DialogResult = DialogResult.Cancel;
+            });
             Call("PushFindPrem_Click");
-            Assert.Equal(new object[] { "Select the age(s) to find.", 0, 0m }, new object[] { boxes[0], steps.Count, C<decimal[]>("ModalPremiums")[61] });
+            Assert.Equal(new object[] { "Select the age(s) to find.", 0, 0m, 1234.56m }, new object[] { boxes[0], steps.Count, C<decimal[]>("ModalPremiums")[61], typed });
         });
     }
 }

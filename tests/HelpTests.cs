@@ -104,5 +104,16 @@ public partial class FormMPDATests
             Assert.False(C<bool>("HomeOffice"));
         });
         Assert.Equal(new object[] { "Enter the password.", "Incorrect password." }, boxes.GetRange(0, 2).ToArray());
+        // The dialog made to hand its texts to a language element opens as well (Mono hands a
+        // failure of its Load to ThreadException).
+        XmlDocument lang = new XmlDocument();
+        lang.LoadXml("<Lang />");
+        Exception failed = null;
+        System.Threading.ThreadExceptionEventHandler caught = (s, e) => failed = e.Exception;
+        Application.ThreadException += caught;
+        using (Form unlock = (Form)Activator.CreateInstance(FormType.Assembly.GetType("FormMPDA.FormUnlock"), lang.DocumentElement)) { unlock.Show(); unlock.Close(); }
+        Application.ThreadException -= caught;
+        Assert.Null(failed);
+        Assert.Equal("Unlock", lang.DocumentElement["FormUnlock"]["LabelUnlock"].GetAttribute("Text"));
     }
 }

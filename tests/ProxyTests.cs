@@ -90,6 +90,17 @@ public class ProxyTests
         Assert.Equal(DialogResult.OK, setup.FormBuild(null, 1.0f));
         Assert.True(was);
         Assert.False(setup.ParamBuild.UsePopup);
+        // The dialog made to hand its texts to a language element opens as well (Mono hands a
+        // failure of its Load to ThreadException).
+        System.Xml.XmlDocument lang = new System.Xml.XmlDocument();
+        lang.LoadXml("<Lang />");
+        Exception failed = null;
+        System.Threading.ThreadExceptionEventHandler caught = (s, e) => failed = e.Exception;
+        Application.ThreadException += caught;
+        using (FormSetupBuild build = new FormSetupBuild(lang.DocumentElement)) { build.Show(); build.Close(); }
+        Application.ThreadException -= caught;
+        Assert.Null(failed);
+        Assert.NotNull(lang.DocumentElement["FormSetupBuild"]);
     }
 
     [Fact]
@@ -183,6 +194,9 @@ public class ProxyTests
         server.BeginAcceptTcpClient(accept, null);
 
         ManagerObj manager = Manager("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/Service.asmx", 300);
+        Form parent = new Form();
+        parent.Show();
+        manager.Parent = parent;
         // Clicks "retry" on the first timeout panel and "fail" on the second, from another
         // thread through the popup's own queue, as the mouse would.
         string[] links = { "mouse_retry", "mouse_fail" };
@@ -210,5 +224,8 @@ public class ProxyTests
         Assert.Equal("Web service timed out {Gate=\"G\" Service=\"S\" Command=\"C\"}", e.Message);
         // The popup timed out twice: once for the first call and once for the call "retry" made.
         Assert.Equal(2, clicks);
+        // The window waited with the wait cursor, and has its own back.
+        Assert.Equal(Cursors.Default, parent.Cursor);
+        parent.Close();
     }
 }

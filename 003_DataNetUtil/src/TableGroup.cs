@@ -41,11 +41,10 @@ namespace DataNetUtil
 			// returns the value just stored.
 			if (p.GetBoolean("HasPayer"))
 			{
-				// Name parts come from the record's own fields, with an empty prefix, not prefixed
-				// "Payer" fields, unlike the address helpers below.
-				p["PayerName"] = ComposeData.NameFull(d, string.Empty);
-				p["PayerNameReverse"] = ComposeData.NameFullReverse(d, string.Empty);
-				p["PayerNameFormal"] = ComposeData.NameFormal(d, string.Empty);
+				// Name parts come from the "Payer" fields, like the address helpers below.
+				p["PayerName"] = ComposeData.NameFull(d, "Payer");
+				p["PayerNameReverse"] = ComposeData.NameFullReverse(d, "Payer");
+				p["PayerNameFormal"] = ComposeData.NameFormal(d, "Payer");
 				p["PayerOrganization"] = (string)d.GetField("PayerOrganization");
 				p["PayerAddLine1"] = (string)d.GetField("PayerAddress");
 				p["PayerAddLine2"] = (string)d.GetField("PayerAddress2");

@@ -95,9 +95,9 @@ namespace DataNetWeb {
 			my_packet["MyName"] = my_name;
 			my_packet["MyNameReverse"] = my_name;
 
-			// FindNode can return null for the user and the person, and those cases are skipped.
-			// The household lookup and the phone, email and identification lookups below
-			// dereference their nodes without such a check.
+			// FindNode can return null for the user and the person, and those cases are skipped,
+			// with the person's phone, email and identification. The household lookup below
+			// dereferences its node without such a check.
 			BasicNodeData e_user_node = my_data.FindNode(guid.id_user);
 			if (e_user_node != null) {
 				TableBasic e_user = e_user_node.my_table;
@@ -118,19 +118,19 @@ namespace DataNetWeb {
 				TableAddress.Pull(my_packet, e_address, "Client", LocaleFormat);
 			}
 
-			BasicNodeData e_phone_node = e_person_node.ChildPrimary("Phone");
+			BasicNodeData e_phone_node = e_person_node == null ? null : e_person_node.ChildPrimary("Phone");
 			if (e_phone_node != null) {
 				TableBasic e_phone = e_phone_node.my_table;
 				TablePhone.Pull(my_packet, e_phone, "Client");
 			}
 
-			BasicNodeData e_email_node = e_person_node.ChildPrimary("EMail");
+			BasicNodeData e_email_node = e_person_node == null ? null : e_person_node.ChildPrimary("EMail");
 			if (e_email_node != null) {
 				TableBasic e_email = e_email_node.my_table;
 				TableEMail.Pull(my_packet, e_email, "Client");
 			}
 
-			BasicNodeData e_id_node = e_person_node.ChildPrimary("Identification");
+			BasicNodeData e_id_node = e_person_node == null ? null : e_person_node.ChildPrimary("Identification");
 			if (e_id_node != null) {
 				TableBasic e_id = e_id_node.my_table;
 				TableID.Pull(my_packet, e_id, "Client");

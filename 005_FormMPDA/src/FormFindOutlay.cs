@@ -219,8 +219,8 @@ public class FormFindOutlay : Form
 
     private void TextAmount_Leave(object sender, System.EventArgs e)
       {
-      // Typed text is clamped to the same range as the TargetAmount setter.
-      TextAmount.Text = Library.TextForm.SetDollar(System.Math.Max(amount_min, System.Math.Min(amount_max, Library.TextForm.GetDecimal(TextAmount.Text))), 0);
+      // Typed text is clamped to the same range, and shown with cents, as by the TargetAmount setter.
+      TextAmount.Text = Library.TextForm.SetDollar(System.Math.Max(amount_min, System.Math.Min(amount_max, Library.TextForm.GetDecimal(TextAmount.Text))), 2);
       }
 
     Library.StringTable GetStringTable()

@@ -31,6 +31,7 @@ namespace FormMPDA {
               sigCap.bitmap = signatureForm.Signature;
               doDraw = true;
             }
+            signatureForm.Dispose();
           }
         }
         if (doDraw) {
@@ -632,7 +633,7 @@ namespace FormMPDA {
 						DataIn["AnnOption", index++]	= (string)annBox.Tag;
 					}
 				}
-				if (index == 0)
+				if (index == 0 && !mute)
           throw new Library.Validation(strings["ValidAnnOption"], RadioIncAnn);
 				if (GroupAnnPeriod.Enabled)
 					DataIn["AnnPeriod"]		= (int)DropAnnPeriod.SelectedItem;

@@ -103,6 +103,9 @@ namespace FormMPDA
           // Only buttons whose Tag matches a graph that actually loaded are enabled.
           RadioNameTagList( ControlGraph(), name );
 
+          // The temp file is made even when nothing was written to it.
+          File.Delete( fileName );
+
           break;
       }
     }

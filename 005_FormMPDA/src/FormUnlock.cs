@@ -115,6 +115,8 @@ namespace FormMPDA {
         //
         public FormUnlock(XmlElement e) {
             this.InitializeComponent();
+            TheSizer = new Sizer(this);
+            FontScale = 1f;
             LangManager.PushControl(e, this);
         }
 

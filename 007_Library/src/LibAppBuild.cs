@@ -705,6 +705,10 @@ namespace Library
 		{// read registry/index
 			ResLoad resource = new ResLoad();
 
+			// a registry read before is replaced, not added to
+			Registry.Files.Clear();
+			Registry.Script.Text = string.Empty;
+
 			string xml = resource.LoadString(fname + "|" + Index);
 			Registry.MarkupIn(xml);
 		}

@@ -229,6 +229,7 @@ namespace Library
 
 					MyGraphics.DrawImage(TheImage, image_rect, 0, 0, TheImage.Width, TheImage.Height, GraphicsUnit.Pixel, ia);
 
+					ia.Dispose();
 					brush.Dispose();
 				}
 			}

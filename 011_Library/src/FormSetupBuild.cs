@@ -22,6 +22,10 @@ namespace Library
             // Controls must exist before PushControl can assign texts to them.
             InitializeComponent();
 
+            //フォームサイザーを作る
+            TheSizer = new Sizer(this);
+            GrowRate = 1f;
+
             //指定されたエレメント内の文字列を、コントロールに割り当てる
             LangManager.PushControl(e, this);
         }

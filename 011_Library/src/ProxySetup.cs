@@ -94,6 +94,7 @@ namespace Library
 				ParamUser.UseDomain = TheForm.UseDomain;
 				ParamUser.DomainName = TheForm.DomainName;
 			}
+			TheForm.Dispose();
 			return answer;
 		}
 
@@ -130,6 +131,7 @@ namespace Library
 			{
 				ParamBuild.UsePopup = TheForm.UsePopup;
 			}
+			TheForm.Dispose();
 			return answer;
 		}
 

@@ -268,7 +268,7 @@ namespace MPDACalc
 
 			ModeWith = DataIn.GetInt32("ModeWith");
 
-			if (ModeWith < 0 || ModeWith > 4) throw new Exception("Invalid \"ModeWith\"");
+			if (ModeWith < 0 || ModeWith > 3) throw new Exception("Invalid \"ModeWith\"");
 
 			// Get Withdrawals
 
@@ -476,7 +476,7 @@ namespace MPDACalc
 					// tenth year's age.
 					if (theTargAge < 0) theTargAge = AgeStart + theTargAge * -1 - 1;
 
-					if (theTargAge < AgeStart || theTargAge > AgeStop) throw new Exception("\"TargAge\" must be from " + AgeStart.ToString("d") + " to " + AgeStop.ToString("d"));
+					if (theTargAge < AgeStart || theTargAge >= AgeStop) throw new Exception("\"TargAge\" must be from " + AgeStart.ToString("d") + " to " + (AgeStop - 1).ToString("d"));
 
 					// The projection is shortened to end at the target age so each search cycle
 					// does less work.

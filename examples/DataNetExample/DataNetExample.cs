@@ -29,12 +29,12 @@ class DataNetExample
         Directory.CreateDirectory(folder);
         string rtf = Path.Combine(folder, "Group.RTF");
         File.WriteAllText(rtf, @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0\fs24 Group $GroupNumber: $GroupName\par Payer: $PayerName, $PayerOrganization\par $PayerAddress, $PayerLocale\par}");
-        TableBasic t = new TableBasic("Group", "GroupIdentity", "GroupNumber", "Name", "HasPayer", "NameFirst", "NameLast", "PayerOrganization", "PayerAddress", "PayerAddress2", "PayerCity", "PayerStateCode", "PayerStateName", "PayerCountry", "PayerZip", "PayerPhone", "PayerEMail", "DiscountList");
+        TableBasic t = new TableBasic("Group", "GroupIdentity", "GroupNumber", "Name", "HasPayer", "PayerNameFirst", "PayerNameLast", "PayerOrganization", "PayerAddress", "PayerAddress2", "PayerCity", "PayerStateCode", "PayerStateName", "PayerCountry", "PayerZip", "PayerPhone", "PayerEMail", "DiscountList");
         t["GroupIdentity"].MyData = 1001L;
         t["GroupNumber"].MyData = "G-1001";
         t["Name"].MyData = "Teachers Union";
-        t["NameFirst"].MyData = "Paul";
-        t["NameLast"].MyData = "Payne";
+        t["PayerNameFirst"].MyData = "Paul";
+        t["PayerNameLast"].MyData = "Payne";
         t["PayerOrganization"].MyData = "County Schools";
         t["PayerAddress"].MyData = "1 Main Street";
         t["PayerCity"].MyData = "Springfield";
