@@ -90,17 +90,19 @@ public class ProxyTests
         Assert.Equal(DialogResult.OK, setup.FormBuild(null, 1.0f));
         Assert.True(was);
         Assert.False(setup.ParamBuild.UsePopup);
-        // The dialog made to hand its texts to a language element opens as well (Mono hands a
-        // failure of its Load to ThreadException).
+        // The dialogs made to hand their texts to a language element open as well (Mono hands a
+        // failure of a Load to ThreadException).
         System.Xml.XmlDocument lang = new System.Xml.XmlDocument();
         lang.LoadXml("<Lang />");
         Exception failed = null;
         System.Threading.ThreadExceptionEventHandler caught = (s, e) => failed = e.Exception;
         Application.ThreadException += caught;
         using (FormSetupBuild build = new FormSetupBuild(lang.DocumentElement)) { build.Show(); build.Close(); }
+        using (FormSetupUser user = new FormSetupUser(lang.DocumentElement)) { user.Show(); user.Close(); }
         Application.ThreadException -= caught;
         Assert.Null(failed);
         Assert.NotNull(lang.DocumentElement["FormSetupBuild"]);
+        Assert.NotNull(lang.DocumentElement["FormSetupUser"]);
     }
 
     [Fact]

@@ -34,7 +34,9 @@ public class FormSetupUser : Form {
     public FormSetupUser(XmlElement e) {
         //第一言語
         InitializeComponent();
-        // This constructor creates no sizer and does not call the Resolve methods.
+        // This constructor does not call the Resolve methods.
+        TheSizer = new Sizer(this);
+        GrowRate = 1f;
         LangManager.PushControl(e, this);
     }
 
