@@ -1,5 +1,5 @@
 // Stand-in for LibExternal.DLL, the plug-in that a build ships for the External command of its
-// update scripts (015_NETUpdate FormMain loads it from the build folder). The real one belongs to
+// update scripts (NETUpdate FormMain loads it from the build folder). The real one belongs to
 // a build, not to this project; this one keeps a line for each call in LibExternal.LOG in the
 // build folder: the action, its parameter and the script's variables as packet markup.
 using System.IO;
