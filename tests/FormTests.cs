@@ -55,11 +55,10 @@ public class FormTests
     }
 
     [Fact]
-    public void LedgerCellsTakeTheAlignmentOfEitherEnumAndTheirSpan()
+    public void LedgerCellsTakeTheirAlignmentAndSpan()
     {
-        // FormMPDA writes CellAlignX as 0, 1, 2, as (int)Align and as (int)LedgerAlignX.
-        Assert.Equal(new[] { 0, 1, 2 }, new[] { (int)Align.Left, (int)Align.Center, (int)LedgerAlignX.Right });
-        Assert.Equal((int)Align.Right, (int)LedgerAlignX.Right);
+        // FormMPDA writes CellAlignX as (int)LedgerAlignX: 0, 1, 2.
+        Assert.Equal(new[] { 0, 1, 2 }, new[] { (int)LedgerAlignX.Left, (int)LedgerAlignX.Center, (int)LedgerAlignX.Right });
         CtrlLedger grid = new CtrlLedger();
         grid.FontSize = 10;
         grid[1, 1] = "Name";

@@ -16,7 +16,6 @@ namespace Library
     /// </summary>
     public enum LedgerAlignX { Left, Center, Right }
     public enum LedgerAlignY { Top, Center, Bottom }
-    public enum Align { Left, Center, Right }
     public delegate void EventLedgerScrolled();
     public delegate void EventLedgerCellOver(int x, int y);
     /// <summary>

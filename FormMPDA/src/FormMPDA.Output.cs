@@ -26,7 +26,7 @@ namespace FormMPDA
 				GridSummary.HotTracking = true;
 				GridSummary.TipActive = true;
 
-				GridSummary.CellAlignX = (int)Library.Align.Left;
+				GridSummary.CellAlignX = (int)Library.LedgerAlignX.Left;
 
 				GridSummary.FontName = GridSummary.Font.Name;
 				// Heading font sizes are set before the cells they apply to, so each block of text
@@ -82,7 +82,7 @@ namespace FormMPDA
 				GridSummary.YSize(5, GridSummary.YAuto(5));
 				GridSummary.YSize(6, GridSummary.YAuto(6));
 
-				GridSummary.CellAlignX = (int)Library.Align.Right;
+				GridSummary.CellAlignX = (int)Library.LedgerAlignX.Right;
 
 				GridSummary.FontName = GridSummary.Font.Name;
 				GridSummary.FontSize = (int)(GridSummary.Font.Size * 1.0F);

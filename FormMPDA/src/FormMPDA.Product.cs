@@ -941,10 +941,10 @@ namespace FormMPDA
         GridProduct.FontSize = (int)(GridProduct.Font.Size * 1.2f);
         GridProduct.FontBold = false;
 
-        GridProduct.CellAlignX = 0;
+        GridProduct.CellAlignX = (int)LedgerAlignX.Left;
         GridProduct[1,2] = lc["GridProductName"];
 
-        GridProduct.CellAlignX = 1;
+        GridProduct.CellAlignX = (int)LedgerAlignX.Center;
         GridProduct[2,1] = lc["GridProductGuaranteed"];
         GridProduct[2,2] = lc["GridProductRate"];
         GridProduct[3,1] = lc["GridProductAV"];
@@ -969,11 +969,11 @@ namespace FormMPDA
           // Two heading rows come first, so product i goes in row 3+i.
           n = GridProduct.HeadingSize + 1 + i;
 
-          GridProduct.CellAlignX = 0;
+          GridProduct.CellAlignX = (int)LedgerAlignX.Left;
           GridProduct[1,n] = Profile.GetString( "Name" );
 
           // RATES
-          GridProduct.CellAlignX = 2;
+          GridProduct.CellAlignX = (int)LedgerAlignX.Right;
 
           // Guaranteed Rate:
           string gr = TextForm.SetPercent( Profile.GetDecimal( "StateRate()."+TheState.StateCode ), 2 );
