@@ -8,17 +8,6 @@ using Xunit;
 public class FormTests
 {
     [Fact]
-    public void ModeNamesOfOneModeAreOneValue()
-    {
-        // Stand keeps the agent and client pages (Full) and the store (Edit); Applet the pages
-        // without the store; Child the description page (Remote, ModeLimit).
-        Assert.Equal(new[] { ProdFormMode.Stand, ProdFormMode.Stand, ProdFormMode.Stand }, new[] { ProdFormMode.Full, ProdFormMode.ModeCrystal, ProdFormMode.Edit });
-        Assert.Equal(new[] { ProdFormMode.Applet, ProdFormMode.Applet, ProdFormMode.Applet }, new[] { ProdFormMode.Quick, ProdFormMode.ModeWaterfall, ProdFormMode.Make });
-        Assert.Equal(new[] { ProdFormMode.Child, ProdFormMode.Child }, new[] { ProdFormMode.Remote, ProdFormMode.ModeLimit });
-        Assert.Equal(3, new Hashtable { { ProdFormMode.Applet, 0 }, { ProdFormMode.Stand, 0 }, { ProdFormMode.Child, 0 } }.Count);
-    }
-
-    [Fact]
     public void StatesCascadeByIndexAndFallBackToTheDefault()
     {
         StateList list = new StateList();

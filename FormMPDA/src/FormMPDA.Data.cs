@@ -242,7 +242,7 @@ namespace FormMPDA {
 
 		private void PushDataDescribe() {
 			switch (Mode) {
-				case Library.ProdFormMode.Remote:
+				case Library.ProdFormMode.Child:
           TextDescription.Text		= DataDescribe.GetString("Description");
 					break;
 			}
@@ -250,7 +250,7 @@ namespace FormMPDA {
 
 		private void PullDataDescribe( bool mute ) {
 			switch (Mode) {
-				case Library.ProdFormMode.Remote:
+				case Library.ProdFormMode.Child:
           DataDescribe.Reset();
           DataDescribe["Description"] = TextDescription.Text.Trim();
 					break;
@@ -259,8 +259,8 @@ namespace FormMPDA {
 
 		private void PushDataPerson() {
 			switch (Mode) {
-				case Library.ProdFormMode.Full:
-				case Library.ProdFormMode.Quick:
+				case Library.ProdFormMode.Stand:
+				case Library.ProdFormMode.Applet:
 					TextAgentNameFirst.Text		= DataPerson.GetString("AgentNameFirst");
 					TextAgentNameMiddle.Text	= DataPerson.GetString("AgentNameMiddle");
 					TextAgentNameLast.Text		= DataPerson.GetString("AgentNameLast");
@@ -295,7 +295,7 @@ namespace FormMPDA {
 					else
 						RadioClientSexFemale.Checked	= true;
 					break;
-				case Library.ProdFormMode.Remote:
+				case Library.ProdFormMode.Child:
 				{
 					Library.StringTable	strings = GetStringTable();
 					TextRemoteName.Text			= DataPerson.GetString("ClientName");
@@ -311,8 +311,8 @@ namespace FormMPDA {
 
 		private void PullDataPerson( bool mute ) {
 			switch (Mode) {
-				case Library.ProdFormMode.Full:
-				case Library.ProdFormMode.Quick:
+				case Library.ProdFormMode.Stand:
+				case Library.ProdFormMode.Applet:
 				{
 					Library.StringTable	strings = GetStringTable();
 					DataPerson.Reset();
@@ -391,7 +391,7 @@ namespace FormMPDA {
 
 		private void PushDataIn() {
 			switch (Mode) {
-				case Library.ProdFormMode.Remote:
+				case Library.ProdFormMode.Child:
 				{
 					string	clStateCode = DataPerson.GetString("ClientStateCode");
 					if (DataIn.TestValue("PropStateCode"))

@@ -37,14 +37,14 @@ namespace FormMPDA
             // This keeps the view off a page whose content may depend on home-office state.
             switch (this.Mode)
               {
-              case ProdFormMode.ModeCrystal:
-              case ProdFormMode.ModeWaterfall:
+              case ProdFormMode.Stand:
+              case ProdFormMode.Applet:
 
                 // Set Tab
                 this.TabMain.SelectedTab = this.PageClient;
                 break;
 
-              case ProdFormMode.ModeLimit:
+              case ProdFormMode.Child:
 
                 // Set Tab
                 this.TabMain.SelectedTab = this.PageDescription;

@@ -15,12 +15,12 @@ namespace FormMPDA
      * --------------------------------------------------------- */
     private void PushDataPreview()
     {
-      // Only Edit and Make modes load the preview; any other mode leaves the canvas and graph list
+      // Only Stand and Applet modes load the preview; any other mode leaves the canvas and graph list
       // untouched.
       switch( Mode )
       {
-        case ProdFormMode.Edit :
-        case ProdFormMode.Make :
+        case ProdFormMode.Stand :
+        case ProdFormMode.Applet :
           /* ---------------------------------------
              DESCRIPTION:
              Load preview from data structure.
@@ -119,8 +119,8 @@ namespace FormMPDA
       // kept.
       switch( Mode )
       {
-        case ProdFormMode.Edit :
-        case ProdFormMode.Make :
+        case ProdFormMode.Stand :
+        case ProdFormMode.Applet :
           /* ---------------------------------------
              DESCRIPTION:
              Unload preview into data structure.
