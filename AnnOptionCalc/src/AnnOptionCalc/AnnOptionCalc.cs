@@ -316,9 +316,9 @@ namespace AnnOptionCalc
 									int P_Period = DataIn.GetInt32("AnnPeriod");
 									int P_ClientAge = DataIn.GetInt32("ClientAnnAge");
 
-									int P_MaxIssueAge = 20;
+									int P_MaxPeriod = 20;
 
-									TestPeriod(P_Period, P_MaxIssueAge);
+									TestPeriod(P_Period, P_MaxPeriod);
 
 									Factor = TheRate.GetRate(key_period + key_mode, P_Period);
 
@@ -480,9 +480,9 @@ namespace AnnOptionCalc
 									int P_Period = DataIn.GetInt32("AnnPeriod");
 									int P_ClientAge = DataIn.GetInt32("ClientAnnAge");
 
-									int P_MaxIssueAge = 20;
+									int P_MaxPeriod = 20;
 
-									TestPeriod(P_Period, P_MaxIssueAge);
+									TestPeriod(P_Period, P_MaxPeriod);
 
 									break;
 									
