@@ -81,7 +81,7 @@ namespace MPDAGraph
 			string BreakAge = TextForm.SetInteger(AgeBreak);
 			string BreakYears = TextForm.SetInteger(AgeBreak - AgeStart);
 			string TotalPaidBreak;
-			string InterestBreak;
+			string GuaranteedBreak;
 			string ValueBreak;
 			string InterestEarned;
 			// With no years before the break age there are no yearly values to read. The single
@@ -90,7 +90,7 @@ namespace MPDAGraph
 			if(AgeBreak == AgeStart)
 			{
 				TotalPaidBreak = TextForm.SetDollar(DataIn.GetDecimal("Premium"),0);
-				InterestBreak = TotalPaidBreak;
+				GuaranteedBreak = TotalPaidBreak;
 				ValueBreak = TotalPaidBreak;
 				InterestEarned = "$0";
 			}
@@ -100,7 +100,7 @@ namespace MPDAGraph
 				// break age. For example, AgeStart 45 and AgeBreak 65 read index 64, and
 				// BreakYears is 20.
 				TotalPaidBreak = TextForm.SetDollar(DataOut.GetDecimal("TP",AgeBreak - 1),0);
-				InterestBreak = TextForm.SetDollar(DataOut.GetDecimal("GAVB",AgeBreak - 1),0);
+				GuaranteedBreak = TextForm.SetDollar(DataOut.GetDecimal("GAVB",AgeBreak - 1),0);
 				ValueBreak = TextForm.SetDollar(DataOut.GetDecimal("IAVB",AgeBreak - 1),0);
 				InterestEarned = TextForm.SetDollar(DataOut.GetDecimal("IAVB",AgeBreak - 1) - DataOut.GetDecimal("TP",AgeBreak - 1),0);
 			}
@@ -108,7 +108,7 @@ namespace MPDAGraph
 			// This counts both end ages. For example, 45 to 90 gives 46.
 			string ExpireYears = TextForm.SetInteger(AgeExpire - AgeStart + 1);
 			string TotalPaidExpire = TextForm.SetDollar(DataOut.GetDecimal("TP",AgeExpire - 1),0);
-			string InterestExpire = TextForm.SetDollar(DataOut.GetDecimal("GAVB",AgeExpire - 1),0);
+			string GuaranteedExpire = TextForm.SetDollar(DataOut.GetDecimal("GAVB",AgeExpire - 1),0);
 			string ValueExpire = TextForm.SetDollar(DataOut.GetDecimal("IAVB",AgeExpire - 1),0);
 			decimal TotalIncome = 0;
 			// Income is summed for ages AgeBreak through AgeExpire - 1. For example, 65 to 90 sums
@@ -157,7 +157,7 @@ namespace MPDAGraph
 					Line0 = Line0 +
 						"Based on total premiums of " + TotalPaidBreak +
 						" and no withdrawals, your contract value will accumulate to at least " +
-						InterestBreak + " at age " + BreakAge +
+						GuaranteedBreak + " at age " + BreakAge +
 						", represented by the red area of the graph.\r\n\r\nAt age " + BreakAge +
 						" the projected value would be " + ValueBreak +
 						" if the current interest rate remains constant for the next "
