@@ -185,7 +185,7 @@ public class FormFindOutlay : Form
       if(DialogResult == DialogResult.OK)
         {
         StringTable lang_table = GetStringTable();
-        bool any = true;
+        bool none = true;
         // OK is refused unless some cell in column 0, for ages from age_start up to but not
         // including TargetAge, holds -1, which marks a year to solve. With no target age selected,
         // TargetAge is -1, the loop never runs and the error always shows.
@@ -193,11 +193,11 @@ public class FormFindOutlay : Form
           {
           if(Editor.Get(0, index) == -1)
             {
-            any = false;
+            none = false;
             break;
             }
           }
-        if(any) 
+        if(none) 
           {
           string heading = lang_table["ErrHeading"];
           string message = lang_table["ErrSelect"];

@@ -231,7 +231,7 @@ namespace FormMPDA
 
 				Application.DoEvents();
 
-				bool Valid = false;
+				bool Invalid = false;
 				try
 					{
 					Library.StringTable ErrorString = GetStringTable();
@@ -248,10 +248,10 @@ namespace FormMPDA
 					}
 				catch (Validation ex)
 					{
-					// Valid is set here when a name check fails, so the canvas is kept and
+					// Invalid is set here when a name check fails, so the canvas is kept and
 					// ValidOutput stays false; the user is taken to the tab and field named in the
 					// exception.
-					Valid = true;
+					Invalid = true;
 
 					TabMain.SelectedTab = ex.FormTab;
 
@@ -260,7 +260,7 @@ namespace FormMPDA
 					MyMessageBox.Show(this, ex.Message, Heading, MessageBoxButtons.OK, MessageBoxIcon.Warning, GetFontFactor(GetFontSize()), GetLangElement());
 					}
 
-				if (!Valid)
+				if (!Invalid)
 					{
 					TheCanvas.Reset();
 

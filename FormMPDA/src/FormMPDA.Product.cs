@@ -578,23 +578,23 @@ namespace FormMPDA
       object mode = DropPull( DropWithType );
       if( mode != null )
       {
-        // onevalue turns true when any entry differs from entry 0. The box then shows the MustView
+        // varied turns true when any entry differs from entry 0. The box then shows the MustView
         // text and is disabled instead of showing one dollar amount.
-        bool onevalue = false;
+        bool varied = false;
         decimal v = new decimal(0);
         switch( mode.ToString() )
         {
           case "Amount" :
-            onevalue = false;
+            varied = false;
             v = ModalWithdrawals[0];
             for( i=0 ; i<100 ; i++ )
               if( v != ModalWithdrawals[i] )
               {
-                onevalue = true;
+                varied = true;
                 break;
               }
 
-            if( onevalue )
+            if( varied )
             {
               TextWithAmount.Text = GetStringTable()["MustView"];
               TextWithAmount.Enabled = false;
