@@ -145,9 +145,9 @@ namespace FormMPDA {
 			if (StoreName.Length > 0)
 				doSave = true;
 			else {
-				string	savephi = TheStore.NameTag(this, Init, GetLangElement(), GetFontFactor(GetFontSize()));
-				if (savephi.Length > 0) {
-					StoreName = savephi;
+				string	saveName = TheStore.NameTag(this, Init, GetLangElement(), GetFontFactor(GetFontSize()));
+				if (saveName.Length > 0) {
+					StoreName = saveName;
 					doSave = true;
 				}
 			}
@@ -161,9 +161,9 @@ namespace FormMPDA {
 
 		private bool StoreSaveAs() {
 			bool	result = false;
-			string	savephi = TheStore.NameTag(this, Init, GetLangElement(), GetFontFactor(GetFontSize()));
-			if (savephi.Length > 0) {
-				StoreName = savephi;
+			string	saveName = TheStore.NameTag(this, Init, GetLangElement(), GetFontFactor(GetFontSize()));
+			if (saveName.Length > 0) {
+				StoreName = saveName;
 				TheStore.Save(this, Init, GetLangElement(), GetFontFactor(GetFontSize()), StoreName, StoreArrayOut());
 				QuoteDirty = false;
 				result = true;
@@ -602,16 +602,16 @@ namespace FormMPDA {
 										delta;
 						delta								= System.Math.Abs(startAge - spouseAge);
 						if (delta > maxDelta && !mute) {
-							System.Windows.Forms.Control	occulus	= TextSpouseAge;
+							System.Windows.Forms.Control	errCntl	= TextSpouseAge;
 							if (CheckSpouseDOB.Checked)
-								occulus						= DateSpouseDOB;
+								errCntl						= DateSpouseDOB;
 							string		wstr				= strings["ValidRiderAgeSpan"];
 										wstr				= wstr.Replace("$Span", Library.TextForm.SetInteger(maxDelta));
-							throw new Library.Validation(wstr, occulus);
+							throw new Library.Validation(wstr, errCntl);
 						}
-						int				remainderYears		= DataIn.GetInt32("LIBRSpouseAge") + (DataIn.GetInt32("LIBRAge") - DataIn.GetInt32("AgeStart"));
-						DataIn["LIBRSpouseAgeInc"]		= remainderYears;
-						int				howOld				= System.Math.Min(rage, remainderYears);
+						int				spouseAgeInc		= DataIn.GetInt32("LIBRSpouseAge") + (DataIn.GetInt32("LIBRAge") - DataIn.GetInt32("AgeStart"));
+						DataIn["LIBRSpouseAgeInc"]		= spouseAgeInc;
+						int				howOld				= System.Math.Min(rage, spouseAgeInc);
 						int				minOld				= 55;
 						if (howOld < minOld && !mute) {
 							string		wstr				= strings["ValidRiderAgeMinimum"];

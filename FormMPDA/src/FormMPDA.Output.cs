@@ -90,9 +90,9 @@ namespace FormMPDA
 
 				int AgeStart = DataOut.GetInt32("AgeStart");
 				int AgeStop = DataOut.GetInt32("AgeStop");
-				int Youngest = Profile.GetInt32("Age().Years");
+				int YearlyRows = Profile.GetInt32("Age().Years");
 				// A zero from the profile falls back to 20 yearly rows.
-				if (Youngest == 0) Youngest = 20;
+				if (YearlyRows == 0) YearlyRows = 20;
 
 				int[] Ages =
 					{
@@ -104,11 +104,11 @@ namespace FormMPDA
 				int t1 = DataOut.GetInt32("GLapse");
 				int t2 = DataOut.GetInt32("ILapse");
 				int r = 0;
-				// The first Youngest years each get a row; after that only the years listed in
-				// Ages do. With AgeStart 60 and Youngest 10, rows show 60 to 69, then 79, 89 and
+				// The first YearlyRows years each get a row; after that only the years listed in
+				// Ages do. With AgeStart 60 and YearlyRows 10, rows show 60 to 69, then 79, 89 and
 				// 95, if each is below AgeStop.
 				for (int i = AgeStart; i < AgeStop; i++)
-					if (i < AgeStart + Youngest || Array.IndexOf(Ages, i) != -1)
+					if (i < AgeStart + YearlyRows || Array.IndexOf(Ages, i) != -1)
 						{
 						// Data rows start just below the six heading rows, so the first row is 7
 						// and r counts rows already used, spacers included.
@@ -116,7 +116,7 @@ namespace FormMPDA
 
 						// A row past the yearly block gets a short spacer row above it, so r moves
 						// forward twice for that entry.
-						if (i >= AgeStart + Youngest)
+						if (i >= AgeStart + YearlyRows)
 							{
 							// Blank Row
 							GridSummary.YSize(k, (int)(GridSummary.Font.Size * 0.5F));
@@ -415,8 +415,8 @@ namespace FormMPDA
 
 			string[] ClientSex = { "Male", "Female" };
 			// ClientSex must be 0 or 1 and Type must be 0 or 1, or the array lookup throws.
-			string bin = ClientSex[DataPerson.GetInt32("ClientSex")];
-			t = t.Replace("$ClientSex", Library.MyUrlEscape.Out(bin));
+			string ClientSexValue = ClientSex[DataPerson.GetInt32("ClientSex")];
+			t = t.Replace("$ClientSex", Library.MyUrlEscape.Out(ClientSexValue));
 
 			string ClientDOB = string.Empty;
 			// An unset date of birth is replaced with an empty string, so the placeholder still
