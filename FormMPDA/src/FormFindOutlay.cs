@@ -230,8 +230,7 @@ public class FormFindOutlay : Form
 
     XmlElement GetLangElement() 
       {
-      XmlElement e = lang_document.DocumentElement;
-      return e;
+      return lang_document.DocumentElement;
       }
 
     // Fields

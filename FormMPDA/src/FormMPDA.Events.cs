@@ -1159,7 +1159,7 @@ namespace FormMPDA
             this.TheCanvas.DrawResolution = resolution;
             int max = this.TheCanvas.PageTotal;
             for (int i=0; i<max; i++)
-              PreviewPrint[i] = (Image)this.TheCanvas.Draw(i+1);
+              PreviewPrint[i] = this.TheCanvas.Draw(i+1);
             }
           }
         else

@@ -655,8 +655,7 @@ namespace FormMPDA
      * --------------------------------------------------------- */
     private System.Xml.XmlElement GetLangElement()
     {
-      System.Xml.XmlElement e = lang_document.DocumentElement;
-      return e;
+      return lang_document.DocumentElement;
     }
 
     /* ---------------------------------------------------------

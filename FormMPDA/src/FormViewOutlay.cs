@@ -196,8 +196,7 @@ namespace FormMPDA {
         public decimal this[int x, int y] {
             // x and y go to the editor unchanged, and this class adds no range check of its own.
             get {
-                decimal z = Editor.Get(x, y);
-                return z;
+                return Editor.Get(x, y);
             }
             set {
                 Editor.Set(x, y, value);
