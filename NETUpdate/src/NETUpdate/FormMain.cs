@@ -700,7 +700,7 @@ namespace NETUpdate
 
 				if (words.Count == 2)
 				{
-					string fileName = InFolder(BuildPath, BuildPath + (string)GetString((TextParseWord)words[0], bank));
+					string fileName = InFolder(BuildPath, BuildPath + GetString((TextParseWord)words[0], bank));
 					object value = false;
 
 					// Find file exist
@@ -734,7 +734,7 @@ namespace NETUpdate
 
 				if (words.Count == 1)
 				{
-					string fileCmd = BuildPath + ((string)GetString((TextParseWord)words[0], bank));
+					string fileCmd = BuildPath + GetString((TextParseWord)words[0], bank);
 					int index = fileCmd.LastIndexOfAny(new char[] { '\\', '/' });
 
 					string fileDir = InFolder(BuildPath, fileCmd.Substring(0, index + 1));
@@ -788,8 +788,8 @@ namespace NETUpdate
 
 				if (words.Count == 2)
 				{
-					string fileFrom = (string)GetString((TextParseWord)words[0], bank);
-					string fileTo = (string)GetString((TextParseWord)words[1], bank);
+					string fileFrom = GetString((TextParseWord)words[0], bank);
+					string fileTo = GetString((TextParseWord)words[1], bank);
 
 					string file1 = InFolder(BuildPath, BuildPath + fileFrom);
 					string file2 = InFolder(BuildPath, BuildPath + fileTo);
@@ -960,7 +960,7 @@ namespace NETUpdate
 				if (words.Count == 2)
 				{
 					string fileLoc = WorkPath.FolderBuild(WorkPathType.Local, TheGate, BuildName);
-					string fileName = InFolder(fileLoc, fileLoc + (string)GetString((TextParseWord)words[0], bank));
+					string fileName = InFolder(fileLoc, fileLoc + GetString((TextParseWord)words[0], bank));
 					object value = false;
 
 					// Find file exist
@@ -996,7 +996,7 @@ namespace NETUpdate
 				if (words.Count == 1)
 				{
 					string fileLoc = WorkPath.FolderBuild(WorkPathType.Local, TheGate, BuildName);
-					string fileCmd = fileLoc + (string)GetString((TextParseWord)words[0], bank);
+					string fileCmd = fileLoc + GetString((TextParseWord)words[0], bank);
 					int index = fileCmd.LastIndexOfAny(new char[] { '\\', '/' });
 
 					string fileDir = InFolder(fileLoc, fileCmd.Substring(0, index + 1));
@@ -1052,8 +1052,8 @@ namespace NETUpdate
 				if (words.Count == 2)
 				{
 					string fileLoc = WorkPath.FolderBuild(WorkPathType.Local, TheGate, BuildName);
-					string fileFrom = (string)GetString((TextParseWord)words[0], bank);
-					string fileTo = (string)GetString((TextParseWord)words[1], bank);
+					string fileFrom = GetString((TextParseWord)words[0], bank);
+					string fileTo = GetString((TextParseWord)words[1], bank);
 
 					string file1 = InFolder(fileLoc, fileLoc + fileFrom);
 					string file2 = InFolder(fileLoc, fileLoc + fileTo);
@@ -1100,13 +1100,13 @@ namespace NETUpdate
 				if (words.Count == 2)
 				{
 					string fileLoc = WorkPath.FolderBuild(WorkPathType.Local, TheGate, BuildName);
-					string fileFrom = (string)GetString((TextParseWord)words[0], bank);
+					string fileFrom = GetString((TextParseWord)words[0], bank);
 
 					// Show status
 					DoStatus("Extract " + fileFrom);
 
 					// Produce file name
-					string fileTo = InFolder(BuildPath, BuildPath + (string)GetString((TextParseWord)words[1], bank));
+					string fileTo = InFolder(BuildPath, BuildPath + GetString((TextParseWord)words[1], bank));
 
 					try
 					{
@@ -1343,7 +1343,7 @@ namespace NETUpdate
 				if (words.Count == 3)
 				{
 					string fileLoc = WorkPath.FolderBuild(WorkPathType.Local, TheGate, BuildName);
-					string fileName = InFolder(fileLoc, fileLoc + (string)GetString((TextParseWord)words[0], bank));
+					string fileName = InFolder(fileLoc, fileLoc + GetString((TextParseWord)words[0], bank));
 					string token = GetString((TextParseWord)words[1], bank);
 					object value = null;
 
@@ -1386,7 +1386,7 @@ namespace NETUpdate
 				if (words.Count == 3)
 				{
 					string fileLoc = WorkPath.FolderBuild(WorkPathType.Local, TheGate, BuildName);
-					string fileName = InFolder(fileLoc, fileLoc + (string)GetString((TextParseWord)words[0], bank));
+					string fileName = InFolder(fileLoc, fileLoc + GetString((TextParseWord)words[0], bank));
 					string token = GetString((TextParseWord)words[1], bank);
 					object value = GetObject((TextParseWord)words[2], bank);
 
@@ -1425,8 +1425,8 @@ namespace NETUpdate
 
 				if (words.Count == 3)
 				{
-					string k = (string)GetString((TextParseWord)words[0], bank);
-					string v = (string)GetString((TextParseWord)words[1], bank);
+					string k = GetString((TextParseWord)words[0], bank);
+					string v = GetString((TextParseWord)words[1], bank);
 					object o = String.Empty;
 
 					// Open key
@@ -1469,8 +1469,8 @@ namespace NETUpdate
 
 				if (words.Count == 3)
 				{
-					string k = (string)GetString((TextParseWord)words[0], bank);
-					string v = (string)GetString((TextParseWord)words[1], bank);
+					string k = GetString((TextParseWord)words[0], bank);
+					string v = GetString((TextParseWord)words[1], bank);
 					object o = GetObject((TextParseWord)words[2], bank);
 
 					// Open key
@@ -1514,7 +1514,7 @@ namespace NETUpdate
 					// Check optional
 					if (words.Count == 3)
 					{
-						string s = (string)GetString((TextParseWord)words[2], bank);
+						string s = GetString((TextParseWord)words[2], bank);
 						switch (s.Trim().ToUpper())
 						{
 							case "USER":
@@ -1530,7 +1530,7 @@ namespace NETUpdate
 						}
 					}
 
-					string file1 = (string)GetString((TextParseWord)words[0], bank);
+					string file1 = GetString((TextParseWord)words[0], bank);
 					string file2 = InFolder(WorkPath.Desktop(fileType), WorkPath.Desktop(fileType) + file1);
 
 					object value = false;
@@ -1574,7 +1574,7 @@ namespace NETUpdate
 					// Check optional
 					if (words.Count == 2)
 					{
-						string s = (string)GetString((TextParseWord)words[1], bank);
+						string s = GetString((TextParseWord)words[1], bank);
 						switch (s.Trim().ToUpper())
 						{
 							case "USER":
@@ -1590,7 +1590,7 @@ namespace NETUpdate
 						}
 					}
 
-					string file1 = (string)GetString((TextParseWord)words[0], bank);
+					string file1 = GetString((TextParseWord)words[0], bank);
 					string file2 = InFolder(WorkPath.Desktop(fileType), WorkPath.Desktop(fileType) + file1);
 
 					// Delete file
@@ -1638,7 +1638,7 @@ namespace NETUpdate
 					// Check optional
 					if (words.Count == 2)
 					{
-						string s = (string)GetString((TextParseWord)words[1], bank);
+						string s = GetString((TextParseWord)words[1], bank);
 						switch (s.Trim().ToUpper())
 						{
 							case "USER":
@@ -1654,7 +1654,7 @@ namespace NETUpdate
 						}
 					}
 
-					string file1 = (string)GetString((TextParseWord)words[0], bank);
+					string file1 = GetString((TextParseWord)words[0], bank);
 					string file2 = InFolder(BuildPath, BuildPath + file1);
 
 					// Find file exist
