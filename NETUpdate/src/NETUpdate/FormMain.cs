@@ -517,9 +517,9 @@ namespace NETUpdate
 			// Encoding
 			UTF8Encoding ue = new UTF8Encoding();
 
-			// Produce CRC
-			MD5CryptoServiceProvider crc = new MD5CryptoServiceProvider();
-			string crcValid = Convert.ToBase64String(crc.ComputeHash(ue.GetBytes(xml + the_key)));
+			// Produce signature
+			MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+			string sign = Convert.ToBase64String(md5.ComputeHash(ue.GetBytes(xml + the_key)));
 
 			// Produce XML
 			XmlDocument xmlResp = new XmlDocument();
@@ -542,7 +542,7 @@ namespace NETUpdate
 				try
 				{
 					// Service
-					xmlResp.LoadXml(ms.Service(xml, crcValid));
+					xmlResp.LoadXml(ms.Service(xml, sign));
 
 					// Check for error
 					if (xmlResp["Data"]["Error"] != null)
