@@ -1116,10 +1116,9 @@ namespace NETUpdate
 							ResLoad rl = new ResLoad();
 
 							// Extract the file
-							string key = Path.GetTempFileName();
-							rl.Extract(fileTo + "|" + fileFrom, key);
+							string file1 = Path.GetTempFileName();
+							rl.Extract(fileTo + "|" + fileFrom, file1);
 
-							string file1 = key;
 							string file2 = InFolder(fileLoc, fileLoc + fileFrom);
 
 							try
@@ -1738,8 +1737,8 @@ namespace NETUpdate
 						string fileName = BuildPath + "LibExternal.DLL";
 						if (File.Exists(fileName))
 						{
-							string xAssem = "Library.ExternalLoad";
-							Type type = System.Reflection.Assembly.LoadFrom(fileName).GetType(xAssem);
+							string typeName = "Library.ExternalLoad";
+							Type type = System.Reflection.Assembly.LoadFrom(fileName).GetType(typeName);
 							object instance = Activator.CreateInstance(type);
 							Type[] p1 = new Type[] {
 													   typeof(string),		// path, 
