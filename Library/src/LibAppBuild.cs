@@ -454,11 +454,11 @@ namespace Library
 		{
 			try
 			{
-				MarkupState user2 = (MarkupState)user;
+				MarkupState state = (MarkupState)user;
 
-				if (user2.open)
+				if (state.open)
 				{
-					switch (user2.mode)
+					switch (state.mode)
 					{
 						case 0:
 							{// select element
@@ -470,15 +470,15 @@ namespace Library
 									// names in the file branch below must match case exactly.
 									if (string.Compare(tagname, TagScript, true) == 0)
 									{
-										user2.mode = 2;
+										state.mode = 2;
 									}
 									else if (string.Compare(tagname, TagFile, true) == 0)
 									{
-										user2.mode = 1;
+										state.mode = 1;
 
 										BuildFile file = new BuildFile();
 										Files.Add(file);
-										user2.file = file;
+										state.file = file;
 									}
 									else
 									{
@@ -487,7 +487,7 @@ namespace Library
 								}
 								else if (item is MyXMLTagStop)
 								{
-									user2.open = false;
+									state.open = false;
 								}
 								else
 								{
@@ -499,8 +499,8 @@ namespace Library
 							{// file
 								if (item is MyXMLTagStop)
 								{
-									user2.mode = 0;
-									user2.file = null;
+									state.mode = 0;
+									state.file = null;
 								}
 								else if (item is MyXMLTagEmpty)
 								{
@@ -510,32 +510,32 @@ namespace Library
 									{
 										case "Target":
 											{
-												user2.file.Target = data.list.Get("Data", string.Empty, "String").GetString().Trim();
+												state.file.Target = data.list.Get("Data", string.Empty, "String").GetString().Trim();
 												break;
 											}
 										case "Source":
 											{
-												user2.file.Source = data.list.Get("Data", string.Empty, "String").GetString().Trim();
+												state.file.Source = data.list.Get("Data", string.Empty, "String").GetString().Trim();
 												break;
 											}
 										case "Date":
 											{
-												user2.file.Date = data.list.Get("Data", Library.MyConvert.ToString(DateTime.Today), "DateTime").GetDateTime();
+												state.file.Date = data.list.Get("Data", Library.MyConvert.ToString(DateTime.Today), "DateTime").GetDateTime();
 												break;
 											}
 										case "Size":
 											{
-												user2.file.Size = data.list.Get("Data", "0", "Int32").GetInt32();
+												state.file.Size = data.list.Get("Data", "0", "Int32").GetInt32();
 												break;
 											}
 										case "CRC":
 											{
-												user2.file.CRC = data.list.Get("Data", "0", "Int64").GetInt64();
+												state.file.CRC = data.list.Get("Data", "0", "Int64").GetInt64();
 												break;
 											}
 										case "Valid":
 											{
-												user2.file.Valid = data.list.Get("Data", Library.MyConvert.ToString(false), "Boolean").GetBoolean();
+												state.file.Valid = data.list.Get("Data", Library.MyConvert.ToString(false), "Boolean").GetBoolean();
 												break;
 											}
 										default:
@@ -554,7 +554,7 @@ namespace Library
 							{// script
 								if (item is MyXMLTagStop)
 								{
-									user2.mode = 0;
+									state.mode = 0;
 								}
 								else if (item is MyXMLContent)
 								{
@@ -578,7 +578,7 @@ namespace Library
 						string tagname = tag.name;
 						if (string.Compare(tagname, TagRegistry, true) == 0)
 						{
-							user2.open = true;
+							state.open = true;
 						}
 						else
 						{
