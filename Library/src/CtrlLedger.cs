@@ -227,7 +227,7 @@ namespace Library
                 int x2 = Math.Min(x + c.SpanX, MaxX + 1), y2 = Math.Min(y + c.SpanY, MaxY + 1);
                 Rectangle r = new Rectangle(left[x] + 2, top[y], left[x2] - left[x] - 4, top[y2] - top[y]);
                 TextFormatFlags f = TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine;
-                f |= c.AlignX == 1 ? TextFormatFlags.HorizontalCenter : c.AlignX == 2 ? TextFormatFlags.Right : TextFormatFlags.Left;
+                f |= c.AlignX == (int)LedgerAlignX.Center ? TextFormatFlags.HorizontalCenter : c.AlignX == (int)LedgerAlignX.Right ? TextFormatFlags.Right : TextFormatFlags.Left;
                 f |= c.AlignY == LedgerAlignY.Center ? TextFormatFlags.VerticalCenter : c.AlignY == LedgerAlignY.Bottom ? TextFormatFlags.Bottom : TextFormatFlags.Top;
                 Color fore = y == HotRow ? SystemColors.HighlightText : ForeColor;
                 TextRenderer.DrawText(g, c.Text, c.Font, r, fore, f);
