@@ -21,8 +21,8 @@ namespace Library
 		private DateTime d_start, d_now;
 		private bool time_out;
 		private Rectangle mouse_retry, mouse_fail;
-		private EventProxyTimeoutRetry a;
-		private EventProxyTimeoutFail b;
+		private EventProxyTimeoutRetry timeout_retry;
+		private EventProxyTimeoutFail timeout_fail;
 
 		// Show the window without activating it
 		private const int SW_SHOWNOACTIVATE = 4;
@@ -131,8 +131,8 @@ namespace Library
 			mouse_retry = Rectangle.Empty;
 			mouse_fail = Rectangle.Empty;
 			// Event handling
-			a = null;
-			b = null;
+			timeout_retry = null;
+			timeout_fail = null;
 			// Do not Scale
 			Tag = "Popup";
 		}
@@ -202,13 +202,13 @@ namespace Library
 		public event EventProxyTimeoutRetry TimeoutRetry
 		{
 			// Handlers are kept in the fields that the mouse-down handler invokes.
-			add { a = (EventProxyTimeoutRetry)(Delegate.Combine(a, value)); }
-			remove { a = (EventProxyTimeoutRetry)(Delegate.Remove(a, value)); }
+			add { timeout_retry = (EventProxyTimeoutRetry)(Delegate.Combine(timeout_retry, value)); }
+			remove { timeout_retry = (EventProxyTimeoutRetry)(Delegate.Remove(timeout_retry, value)); }
 		}
 		public event EventProxyTimeoutFail TimeoutFail
 		{
-			add { b = (EventProxyTimeoutFail)(Delegate.Combine(b, value)); }
-			remove { b = (EventProxyTimeoutFail)(Delegate.Remove(b, value)); }
+			add { timeout_fail = (EventProxyTimeoutFail)(Delegate.Combine(timeout_fail, value)); }
+			remove { timeout_fail = (EventProxyTimeoutFail)(Delegate.Remove(timeout_fail, value)); }
 		}
 		#endregion
 
@@ -394,9 +394,9 @@ namespace Library
 			{
 				if (mouse_retry.Contains(e.X, e.Y))
 				{
-					if (a != null)
+					if (timeout_retry != null)
 					{
-						a();
+						timeout_retry();
 					}
 					else
 					{
@@ -407,9 +407,9 @@ namespace Library
 				}
 				if (mouse_fail.Contains(e.X, e.Y))
 				{
-					if (b != null)
+					if (timeout_fail != null)
 					{
-						b();
+						timeout_fail();
 					}
 					else
 					{
