@@ -96,7 +96,6 @@ namespace Library
 
         private void FormSetupBuild_FormClosing(object sender, FormClosingEventArgs e)
         {
-            DialogResult ngr = DialogResult;
         }
 
         /// <summary>
