@@ -105,7 +105,7 @@ namespace Library
 						{
 							WinMSG TheMsg = new WinMSG();
 
-							WinAPI.GetMessage(TheMsg, (IntPtr)0, 0, 0);
+							WinAPI.GetMessage(TheMsg, IntPtr.Zero, 0, 0);
 						
 							bool process = true;
 							if (TheMsg.hwnd != ThePopup.Handle)
