@@ -38,19 +38,19 @@ namespace DataNetWeb {
 
 			BasicTreeSchema bts = new BasicTreeSchema();
 
-			TableBasic e_houseold_table = Store.GetTable("Household");
+			TableBasic e_household_table = Store.GetTable("Household");
 			// The household node is limited to the single household guid; addresses hang under it
 			// and persons are limited to the single person guid.
-			BasicNodeSchema e_houseold_node = new BasicNodeSchema(e_houseold_table, "MyGuid = '" + SQLEscape.Out(guid.id_household) + "'", "Node");
-			bts.my_child.Add(e_houseold_node);
+			BasicNodeSchema e_household_node = new BasicNodeSchema(e_household_table, "MyGuid = '" + SQLEscape.Out(guid.id_household) + "'", "Node");
+			bts.my_child.Add(e_household_node);
 
 			TableBasic e_address_table = Store.GetTable("Address");
 			BasicNodeSchema e_address_node = new BasicNodeSchema(e_address_table, "IsDeleted = 0", "Type");
-			e_houseold_node.my_child.Add(e_address_node);
+			e_household_node.my_child.Add(e_address_node);
 
 			TableBasic e_person_table = Store.GetTable("Person");
 			BasicNodeSchema e_person_node = new BasicNodeSchema(e_person_table, "MyGuid = '" + SQLEscape.Out(guid.id_person) + "'", "Relationship, Age DESC");
-			e_houseold_node.my_child.Add(e_person_node);
+			e_household_node.my_child.Add(e_person_node);
 
 			TableBasic e_phone_table = Store.GetTable("Phone");
 			BasicNodeSchema e_phone_node = new BasicNodeSchema(e_phone_table, "IsDeleted = 0", "Type");
