@@ -200,7 +200,7 @@ namespace DataNetWeb {
 				, "NameLast, NameFirst, NameMiddle"));
 			Store.RootQuery(brq);
 
-			TableBasic record_approx_name = null;
+			TableBasic record_household = null;
 			TableBasic record_exact = null;
 			int score_exact = 0;
 			for (i = 0, i_max = brq.result.Count; i < i_max; i++) {
@@ -275,23 +275,23 @@ namespace DataNetWeb {
 				string t_provenance = p_tag;
 
 				// Create household
-				record_approx_name = (TableBasic)t_house.Clone(false);
-				record_approx_name["Extension"].MyData = "TelnoVio";
-				record_approx_name.New();
-				record_approx_name.ParentTable = t_parent;
-				record_approx_name.ParentGuid = g_parent;
-				record_approx_name["Family"].MyData = cn_last;
+				record_household = (TableBasic)t_house.Clone(false);
+				record_household["Extension"].MyData = "TelnoVio";
+				record_household.New();
+				record_household.ParentTable = t_parent;
+				record_household.ParentGuid = g_parent;
+				record_household["Family"].MyData = cn_last;
 				// Node data
 				string cn_last_first = PersonName.NameFirst(cn_first, cn_middle);
 				// Example: last "Smith" and first name "Ann" give Node "Smith, Ann"; with no first
 				// or middle name the Node is just "Smith".
-				record_approx_name["Node"].MyData = cn_last + (cn_last_first.Length > 0 ? ", " + cn_last_first : String.Empty);
+				record_household["Node"].MyData = cn_last + (cn_last_first.Length > 0 ? ", " + cn_last_first : String.Empty);
 
 				string u_att = "Add to \"" + t_provenance + "\" {" + t_parent + "=" + g_parent + "}";
-				Store.Insert(record_approx_name, my_signature, u_att);
+				Store.Insert(record_household, my_signature, u_att);
 
 				// Update USerProfile's Stats
-				BasicLogBook e_log = record_approx_name.TheLogbook;
+				BasicLogBook e_log = record_household.TheLogbook;
 				// The creation log entry only exists after Insert, so the stats are built and
 				// saved by a second Update.
 				BasicLogEntry e_log_last = e_log[e_log.IndexCreate];
@@ -304,12 +304,12 @@ namespace DataNetWeb {
 				e_last_add.SetAttribute("Date", e_log_last.TheDate);
 				e_last_add.SetAttribute("Signature", e_log_last.TheSignature);
 
-				record_approx_name["Stats"].MyData = e_stats_doc.OuterXml;
-				Store.Update(record_approx_name);
+				record_household["Stats"].MyData = e_stats_doc.OuterXml;
+				Store.Update(record_household);
 
-				t_parent = record_approx_name.MyName;
-				g_parent = record_approx_name.MyGuid;
-				t_provenance = "Household \"" + record_approx_name["Family"].GetString() + "\"";
+				t_parent = record_household.MyName;
+				g_parent = record_household.MyGuid;
+				t_provenance = "Household \"" + record_household["Family"].GetString() + "\"";
 
 				// Create person
 				record_exact = (TableBasic)t_person.Clone(false);
@@ -338,7 +338,7 @@ namespace DataNetWeb {
 				// GUID Tag
 				GuidPerson guid_tag = new GuidPerson();
 				guid_tag.id_user = p_guid;
-				guid_tag.id_household = record_approx_name.MyGuid;
+				guid_tag.id_household = record_household.MyGuid;
 				guid_tag.id_person = record_exact.MyGuid;
 				record_exact.Tag = guid_tag;
 
@@ -369,8 +369,8 @@ namespace DataNetWeb {
 						e_user_stat_root.AppendChild(e_user_stat_last_add);
 					}
 
-					e_user_stat_last_add.SetAttribute("Type", DataNetType.Join(record_approx_name.MyName, record_approx_name["Extension"].GetString()));
-					e_user_stat_last_add.SetAttribute("Node", record_approx_name["Node"].GetString());
+					e_user_stat_last_add.SetAttribute("Type", DataNetType.Join(record_household.MyName, record_household["Extension"].GetString()));
+					e_user_stat_last_add.SetAttribute("Node", record_household["Node"].GetString());
 					e_user_stat_last_add.SetAttribute("Date", e_log_last.TheDate);
 					e_user_stat_last_add.SetAttribute("Signature", e_log_last.TheSignature);
 
@@ -383,7 +383,7 @@ namespace DataNetWeb {
 					ArrayList count_list = new ArrayList();
 					// Counts all households under the same parent guid as the new one, including
 					// it.
-					CountItem ci_houses = new CountItem(t_house.MyName, "MyGuid", record_approx_name.WhereAll + " AND ParentGuid = '" + SQLEscape.Out(record_approx_name.ParentGuid) + "'");
+					CountItem ci_houses = new CountItem(t_house.MyName, "MyGuid", record_household.WhereAll + " AND ParentGuid = '" + SQLEscape.Out(record_household.ParentGuid) + "'");
 					count_list.Add(ci_houses);
 					int total_houses = Store.Count(count_list);
 					e_user_stat_count.SetAttribute("Total", total_houses.ToString());
@@ -401,9 +401,9 @@ namespace DataNetWeb {
 			else {
 				// Confirm name, sex, DOB OR age
 				GuidPerson guid_tag = (GuidPerson)record_exact.Tag;
-				record_approx_name = (TableBasic)t_house.Clone(false);
-				record_approx_name.MyGuid = guid_tag.id_household;
-				Store.Read(record_approx_name);
+				record_household = (TableBasic)t_house.Clone(false);
+				record_household.MyGuid = guid_tag.id_household;
+				Store.Read(record_household);
 
 				bool modified = false;
 
@@ -450,12 +450,12 @@ namespace DataNetWeb {
 				ArrayList query_in_addr = new ArrayList();
 				// The address is matched on line 1 only within the household; line 1 equality is
 				// already implied by the query.
-				query_in_addr.Add(new QueryItem(t_address, "ParentGuid = '" + record_approx_name.MyGuid + "' AND IsDeleted = 0 AND Address = '" + SQLEscape.Out(ca_line_1) + "'", "Type"));
+				query_in_addr.Add(new QueryItem(t_address, "ParentGuid = '" + record_household.MyGuid + "' AND IsDeleted = 0 AND Address = '" + SQLEscape.Out(ca_line_1) + "'", "Type"));
 				ArrayList query_out_addr = Store.Query(query_in_addr);
 				if (query_out_addr.Count == 0) {
-					string t_parent = record_approx_name.MyName;
-					string g_parent = record_approx_name.MyGuid;
-					string t_provenance = "Household \"" + record_approx_name["Family"].GetString() + "\"";
+					string t_parent = record_household.MyName;
+					string g_parent = record_household.MyGuid;
+					string t_provenance = "Household \"" + record_household["Family"].GetString() + "\"";
 
 					// Create address
 					TableBasic record_addr = (TableBasic)t_address.Clone(false);
