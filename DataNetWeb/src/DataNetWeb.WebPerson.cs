@@ -211,7 +211,7 @@ namespace DataNetWeb {
 				string n_last = record_one["NameLast"].GetString();
 				int c_sex_1 = record_one["Sex"].GetInt32();
 
-				DateTime p_dob = new DateTime(0);;
+				DateTime p_dob = new DateTime(0);
 				int p_age = 0;
 				// A stored age is used when there is no date of birth; otherwise the age is
 				// derived from DateBirth, so the age comparison works either way.
@@ -328,7 +328,7 @@ namespace DataNetWeb {
 					record_exact["DateBirth"].MyData = cn_dob;
 				}
 				else {
-					record_exact["HasDOB"].MyData = 0;;
+					record_exact["HasDOB"].MyData = 0;
 				}
 				record_exact["Age"].MyData = cn_age;
 
@@ -440,8 +440,7 @@ namespace DataNetWeb {
 				}
 
 				if (modified) {
-					string source = "Update";
-					Store.Write(record_exact, my_signature, source);
+					Store.Write(record_exact, my_signature, "Update");
 				}
 			}
 
@@ -518,8 +517,7 @@ namespace DataNetWeb {
 					}
 
 					if (modified) {
-						string update = "Update";
-						Store.Write(record_addr, my_signature, update);
+						Store.Write(record_addr, my_signature, "Update");
 					}
 				}
 			}
@@ -561,8 +559,7 @@ namespace DataNetWeb {
 					}
 
 					if (modified) {
-						string update = "Update";
-						Store.Write(record_phone, my_signature, update);
+						Store.Write(record_phone, my_signature, "Update");
 					}
 				}
 			}
@@ -603,8 +600,7 @@ namespace DataNetWeb {
 					}
 
 					if (modified) {
-						string update = "Update";
-						Store.Write(record_email, my_signature, update);
+						Store.Write(record_email, my_signature, "Update");
 					}
 				}
 			}
